@@ -1,4 +1,5 @@
 using Quartz;
+using System.Threading.Tasks;
 
 namespace LogSettingsSmbFileSending
 {
@@ -12,11 +13,12 @@ namespace LogSettingsSmbFileSending
         /// 정해진 일정에 따른 로그파일 전송을 처리하는 기능 함수
         /// </summary>
         /// <param name="context">JobExecutionContext</param>
-        public void Execute(IJobExecutionContext context)
+        public Task Execute(IJobExecutionContext context)
         {
             SendFileController sendFileController = new SendFileController();
 
             sendFileController.ScheduledSending();
+            return Task.CompletedTask;
         }
     }
 }

@@ -48,10 +48,10 @@ namespace LogSettingsSmbFileSending
             {
                 bool isExistTrigger = false;
 
-                IScheduler scheduler = StdSchedulerFactory.GetDefaultScheduler();
-                scheduler.Start();
+                IScheduler scheduler = StdSchedulerFactory.GetDefaultScheduler().GetAwaiter().GetResult();
+                scheduler.Start().GetAwaiter().GetResult();
 
-                Quartz.Collection.ISet<TriggerKey> triggers = scheduler.GetTriggerKeys(GroupMatcher<TriggerKey>.AnyGroup());
+                IReadOnlyCollection<TriggerKey> triggers = scheduler.GetTriggerKeys(GroupMatcher<TriggerKey>.AnyGroup()).GetAwaiter().GetResult();
 
                 ITrigger trigger = GetTrigger();
 
@@ -61,14 +61,14 @@ namespace LogSettingsSmbFileSending
                 {
                     foreach (var triggerKey in triggers)
                     {
-                        ITrigger existTrigger = scheduler.GetTrigger(triggerKey);
+                        ITrigger existTrigger = scheduler.GetTrigger(triggerKey).GetAwaiter().GetResult();
                         // Only a trigger named "ScheduledTrigger" is rescheduled; the new trigger
                         // reuses that key, so RescheduleJob swaps the schedule without adding a
                         // second job.
                         if (existTrigger.Key.Name.Equals("ScheduledTrigger"))
                         {
                             isExistTrigger = true;
-                            scheduler.RescheduleJob(trigger.Key, trigger);
+                            scheduler.RescheduleJob(trigger.Key, trigger).GetAwaiter().GetResult();
                         }
                     }
 
@@ -78,7 +78,7 @@ namespace LogSettingsSmbFileSending
                     // duplicate firings after a settings change.
                     if (!isExistTrigger)
                     {
-                        scheduler.ScheduleJob(job, trigger);
+                        scheduler.ScheduleJob(job, trigger).GetAwaiter().GetResult();
                     }
                 }
                 else
@@ -98,7 +98,7 @@ namespace LogSettingsSmbFileSending
 
                         IJobDetail job = JobBuilder.Create<ScheduledJob>().Build();
 
-                        scheduler.ScheduleJob(job, newTrigger);
+                        scheduler.ScheduleJob(job, newTrigger).GetAwaiter().GetResult();
                         index++;
                     }
                 }
@@ -131,9 +131,9 @@ namespace LogSettingsSmbFileSending
 
             int hour = sendingInterval.HourlyIndex;
             int minute = sendingInterval.MinutesIndex;
-            // Quartz DayOfWeek counts Sunday as 0, so adding 1 here maps the stored index to that
-            // numbering as written.
-            int day = sendingInterval.DayOfWeekIndex + 1; // index 0 is SEN
+            // The stored index counts Monday as 0 and Sunday as 6, while DayOfWeek counts Sunday as
+            // 0, so adding 1 and wrapping 7 to 0 maps the stored index to DayOfWeek.
+            int day = (sendingInterval.DayOfWeekIndex + 1) % 7; // index 0 is SEN
             int date = sendingInterval.DateIndex;
             intervalMode = sendingInterval.IntervalModeIndex;
 

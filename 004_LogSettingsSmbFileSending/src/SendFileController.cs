@@ -220,7 +220,7 @@ namespace LogSettingsSmbFileSending
                     {
                         // Overwrites a file of the same name on the share. An exception here stops
                         // the loop, and files already copied stay recorded for deletion.
-                        File.Copy(fileName, uri + "\\" + Path.GetFileName(fileName), true);
+                        File.Copy(fileName, Path.Combine(uri, Path.GetFileName(fileName)), true);
                         filesToBeCopied++;
                         filesToBeDeleted.Add(fileName);
                     }
@@ -271,7 +271,7 @@ namespace LogSettingsSmbFileSending
                     {
                         try
                         {
-                            File.Copy(fileName, uri + "\\" + Path.GetFileName(fileName), true);
+                            File.Copy(fileName, Path.Combine(uri, Path.GetFileName(fileName)), true);
                         }
                         catch (Exception e)
                         {
@@ -279,7 +279,7 @@ namespace LogSettingsSmbFileSending
                         }
                         try
                         {
-                            File.Delete(SOURCE_FOLDER + @"\" + Path.GetFileName(fileName));
+                            File.Delete(Path.Combine(SOURCE_FOLDER, Path.GetFileName(fileName)));
                         }
                         catch (Exception e)
                         {

@@ -6,6 +6,7 @@ using System.IO;
 using CsvHelper;
 using PdfSharp.Drawing;
 using PdfSharp.Drawing.Layout;
+using PdfSharp.Fonts;
 using PdfSharp.Pdf;
 
 namespace LogUtils
@@ -13,6 +14,12 @@ namespace LogUtils
 {
     public class JobLogs : LogReport
     {
+        static JobLogs()
+        {
+            // Used only where the platform has no font of the requested family (Linux has no Verdana).
+            GlobalFontSettings.FallbackFontResolver = new PdfSharp.Snippets.Font.FailsafeFontResolver();
+        }
+
         //Get current records 
         private static List<LogReport> GetCurrentRecords(string LogReportsDir)
         {
@@ -108,7 +115,7 @@ namespace LogUtils
 
                     XTextFormatter tf = new XTextFormatter(graph);
 
-                    XFont font = new XFont("Verdana", 7, XFontStyle.Regular);
+                    XFont font = new XFont("Verdana", 7, XFontStyleEx.Regular);
                     XPen pen = new XPen(XColors.Black, 0.7);
                     XBrush brush = XBrushes.Black;
 

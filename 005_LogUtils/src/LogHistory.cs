@@ -525,7 +525,7 @@ namespace LogUtils
                 ChangeHistory.Add(element2);
             }
 
-            Utils.XMLSerializeToFile(ChangeHistory, "C:\\Logs\\Logservice\\" + filename);
+            Utils.XMLSerializeToFile(ChangeHistory, Path.Combine(Defines.DIRECTORY_OUTPUT, filename));
             return filename;
         }
 
