@@ -21,19 +21,27 @@ namespace LogUtils
         private static readonly TimeSpan serviceTimeout = TimeSpan.FromSeconds(10);
 
         /// <summary>
+        /// The cipher of the data files, keyed from the password and salt.
+        /// </summary>
+        private static Rijndael CreateRijndael()
+        {
+            Rijndael rijndael = Rijndael.Create();
+            Rfc2898DeriveBytes pwdKey = new Rfc2898DeriveBytes(password, System.Text.Encoding.ASCII.GetBytes(salt));
+            rijndael.Padding = PaddingMode.Zeros;
+            rijndael.Key = pwdKey.GetBytes(rijndael.KeySize / 8);
+            rijndael.IV = pwdKey.GetBytes(rijndael.BlockSize / 8);
+            return rijndael;
+        }
+
+        /// <summary>
         /// Serializes and encrypts the object into the file.
         /// </summary>
         public static bool SaveData(object ClassData, string FileName, bool toHideFile = true)
         {
             try
             {
-                using (Rijndael encryptrijndael = Rijndael.Create())
+                using (Rijndael encryptrijndael = CreateRijndael())
                 {
-                    Rfc2898DeriveBytes pwdKey = new Rfc2898DeriveBytes(password, System.Text.Encoding.ASCII.GetBytes(salt));
-                    encryptrijndael.Padding = PaddingMode.Zeros;
-                    encryptrijndael.Key = pwdKey.GetBytes(encryptrijndael.KeySize / 8);
-                    encryptrijndael.IV = pwdKey.GetBytes(encryptrijndael.BlockSize / 8);
-
                     // OpenOrCreate, because Create refuses a hidden file
                     using (FileStream fileStream = new FileStream(FileName, FileMode.OpenOrCreate))
                     {
@@ -69,13 +77,8 @@ namespace LogUtils
         {
             try
             {
-                using (Rijndael decryptrijndael = Rijndael.Create())
+                using (Rijndael decryptrijndael = CreateRijndael())
                 {
-                    Rfc2898DeriveBytes pwdkey = new Rfc2898DeriveBytes(password, System.Text.Encoding.ASCII.GetBytes(salt));
-                    decryptrijndael.Padding = PaddingMode.Zeros;
-                    decryptrijndael.Key = pwdkey.GetBytes(decryptrijndael.KeySize / 8);
-                    decryptrijndael.IV = pwdkey.GetBytes(decryptrijndael.BlockSize / 8);
-
                     using (FileStream fileStream = new FileStream(FileName, FileMode.Open, FileAccess.Read))
                     using (CryptoStream decryptCryptoStream = new CryptoStream(fileStream, decryptrijndael.CreateDecryptor(), CryptoStreamMode.Read))
                     {
