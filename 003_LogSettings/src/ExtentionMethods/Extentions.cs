@@ -34,7 +34,7 @@ namespace ExtentionMethods
         /// <summary>
         /// Get app version to display in about
         /// </summary>
-        public static void GetAppVersion(this Label control, bool IsForAboutDialog )
+        public static void GetAppVersion(this Label control, bool IsForAboutDialog = false)
         {
             if (IsForAboutDialog)
                 control.Text = FormatVersion(string.Format(LogSettings.Resources.StringResources.label_version, Assembly.GetExecutingAssembly().GetName().Version.ToString()));
