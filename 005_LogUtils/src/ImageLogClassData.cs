@@ -4,18 +4,19 @@ using System.Collections.Generic;
 namespace LogUtils
 {
     /// <summary>
-    /// The settings LogSettings saves to the data file and the LogService reads. A part left null
-    /// means it was never set.
+    /// The settings LogSettings saves to the data file and the LogService reads. A null LogMode or
+    /// ServerSettings means it was never set; the other parts start empty, so a generated
+    /// configuration file, which carries only those two, loads with a schedule, user and history.
     /// </summary>
     [Serializable]
     public class ImageLogClassData
     {
         public LogMode LogMode { get; set; }
-        public SendingInterval SendingInterval { get; set; }
+        public SendingInterval SendingInterval { get; set; } = new SendingInterval();
         public ServerSettings ServerSettings { get; set; }
-        public User User { get; set; }
+        public User User { get; set; } = new User();
         public List<string> SupportedModels { get; set; }
-        public ChangeHistory ChangeHistory { get; set; }
+        public ChangeHistory ChangeHistory { get; set; } = new ChangeHistory();
     }
 
     /// <summary>
