@@ -503,7 +503,7 @@ namespace LogSettings
 
         private void FormLogSettings_Load(object sender, EventArgs e)
         {
-
+            Initialize();
         }
 
         private void btn_upload_Click(object sender, EventArgs e)
