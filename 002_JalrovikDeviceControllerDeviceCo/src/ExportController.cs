@@ -11,11 +11,9 @@ using System.Threading;
 using System.Xml;
 using System.Xml.Serialization;
 using log4net;
-using Fenvevo.Core.Util;
 using Jalrovik.CoreServices.Common;
 using Jalrovik.CoreServices.Common.Localization;
 using Jalrovik.CoreServices.Services.Configuration;
-using Fenvevo.Core.Util.File;
 
 
 namespace Jalrovik.Device.Controller.DeviceController

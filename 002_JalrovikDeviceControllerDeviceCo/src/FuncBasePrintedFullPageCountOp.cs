@@ -1,7 +1,7 @@
 namespace Jalrovik.Device.Controller.DeviceController
 {
-    using Kmnv.Core.Adaptors.Interfaces;
-    using Kmnv.Core.Adaptors.Snmp;
+    using Fenvevo.Core.Adaptors.Interfaces;
+    using Fenvevo.Core.Adaptors.Snmp;
     using Jalrovik.CoreServices.Common;
     using log4net;
     using System;

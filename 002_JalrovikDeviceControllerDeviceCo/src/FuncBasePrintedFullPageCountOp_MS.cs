@@ -2,7 +2,6 @@ using log4net;
 using Microsoft.Win32;
 using Jalrovik.CoreServices.Common;
 using Jalrovik.CoreServices.Common.Localization;
-using Jalrovik.CoreServices.Common.ReleaseMode;
 using System;
 using System.Collections;
 using System.Globalization;

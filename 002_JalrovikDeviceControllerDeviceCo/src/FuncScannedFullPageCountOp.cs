@@ -1,7 +1,7 @@
 namespace Jalrovik.Device.Controller.DeviceController
 {
-    using Kmnv.Core.Adaptors.Interfaces;
-    using Kmnv.Core.Adaptors.Snmp;
+    using Fenvevo.Core.Adaptors.Interfaces;
+    using Fenvevo.Core.Adaptors.Snmp;
     using log4net;
     using System;
     using System.Collections;
@@ -29,7 +29,7 @@ namespace Jalrovik.Device.Controller.DeviceController
                 SnmpData snmpData = snmpAdaptor.SendGet(target, counter);
                 if (snmpData != null)
                 {
-                    if (snmpData.OpStatus == Kmnv.Core.Adaptors.Snmp.SnmpWrapper.OperationStatus.SE_NO_ERROR)
+                    if (snmpData.OpStatus == Fenvevo.Core.Adaptors.Snmp.SnmpWrapper.OperationStatus.SE_NO_ERROR)
                     {
                         SnmpValue snmpVal = snmpData.ToValue(0);
                         if (snmpVal != null)
@@ -60,7 +60,7 @@ namespace Jalrovik.Device.Controller.DeviceController
                 SnmpData snmpData = snmpAdaptor.SendGet(target, counter);
                 if (snmpData != null)
                 {
-                    if (snmpData.OpStatus == Kmnv.Core.Adaptors.Snmp.SnmpWrapper.OperationStatus.SE_NO_ERROR)
+                    if (snmpData.OpStatus == Fenvevo.Core.Adaptors.Snmp.SnmpWrapper.OperationStatus.SE_NO_ERROR)
                     {
                         SnmpValue snmpVal = snmpData.ToValue(0);
                         if (snmpVal != null)
@@ -90,7 +90,7 @@ namespace Jalrovik.Device.Controller.DeviceController
                 SnmpData snmpData = snmpAdaptor.SendGet(target, counter);
                 if (snmpData != null)
                 {
-                    if (snmpData.OpStatus == Kmnv.Core.Adaptors.Snmp.SnmpWrapper.OperationStatus.SE_NO_ERROR)
+                    if (snmpData.OpStatus == Fenvevo.Core.Adaptors.Snmp.SnmpWrapper.OperationStatus.SE_NO_ERROR)
                     {
                         SnmpValue snmpVal = snmpData.ToValue(0);
                         if (snmpVal != null)

@@ -6,7 +6,6 @@ using System.Resources;
 using System.Windows.Forms;
 using System.Globalization;
 using System.Threading;
-using Jalrovik.CoreServices.Common.ReleaseMode;
 
 namespace Jalrovik.Device.Controller.DeviceController
 {

@@ -5,7 +5,6 @@ using System.Threading;
 using Jalrovik.CoreServices.Common;
 using Jalrovik.Service.DeviceConnection.MailSlotService;
 using log4net;
-using Jalrovik.CoreServices.Common.ReleaseMode;
 
 namespace Jalrovik.Device.Controller.DeviceController
 {

@@ -89,7 +89,7 @@ namespace Jalrovik.Device.Controller.DeviceController
 
             // The file is looked up in the def folder beside the executing assembly, not the
             // working directory.
-            string filePath = new FileInfo(Assembly.GetExecutingAssembly().Location).Directory.FullName + "\\def\\CounterModelGroup.xml";
+            string filePath = Path.Combine(new FileInfo(Assembly.GetExecutingAssembly().Location).Directory.FullName, "def", "CounterModelGroup.xml");
             document.Load(filePath);
 
             // First pass builds every group from its direct model children, so the nested-group

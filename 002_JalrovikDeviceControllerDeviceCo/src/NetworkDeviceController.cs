@@ -10,7 +10,6 @@ using Fenvevo.Core.Adaptors;
 using Fenvevo.Core.Adaptors.Snmp;
 using Jalrovik.CoreServices.Common;
 using Jalrovik.CoreServices.Common.Localization;
-using Jalrovik.CoreServices.Model;
 
 namespace Jalrovik.Device.Controller.DeviceController
 {

@@ -187,7 +187,7 @@ namespace Jalrovik.CounterFileSending.Controller
 
             if (DataController.LoadData<LogHistory>(out history, FinalDefinition.APP_DATA + FinalDefinition.COUNTERMONITOR_LOGEVENTSHISTORYDATA))
             {
-                exportedPath = FinalDefinition.COUNTERMONITOR_MYDOCUMENTS_PATH + "\\EVENTLOG_" + DateTime.Now.ToString("yyyyMMddHHmmss") + ".xml";
+                exportedPath = Path.Combine(FinalDefinition.COUNTERMONITOR_MYDOCUMENTS_PATH, "EVENTLOG_" + DateTime.Now.ToString("yyyyMMddHHmmss") + ".xml");
                 XMLSerializeToFile<LogHistory>(history, exportedPath);
                 SetFileReadAccess(exportedPath, true);
             }

@@ -15,10 +15,8 @@ using Jalrovik.Device.Controller.DeviceController;
 using Jalrovik.CounterTool.Controller;
 using Jalrovik.CounterFileSending.Controller;
 using Jalrovik.CoreServices.Common;
-using Jalrovik.CounterFileSending.UserControls;
 using System.Resources;
 using Jalrovik.CoreServices.Common.Localization;
-using Jalrovik.CounterFileSending.Constants;
 using System.Runtime.InteropServices;
 using System.Text;
 
@@ -163,7 +161,7 @@ namespace Jalrovik.CounterFileSending.Controller
             logger.Debug("SendFileController.CopyFiles() method called");
 
             // Overwrites a file of the same name on the share.
-            System.IO.File.Copy(fileName, uri + "\\" + System.IO.Path.GetFileName(fileName), true);
+            System.IO.File.Copy(fileName, System.IO.Path.Combine(uri, System.IO.Path.GetFileName(fileName)), true);
         }
 
         internal void SetFileReadAccess(string FileName, bool SetReadOnly)
@@ -202,7 +200,7 @@ namespace Jalrovik.CounterFileSending.Controller
                     {
                         try
                         {
-                            System.IO.File.Copy(file, uri + "\\" + System.IO.Path.GetFileName(file), true);
+                            System.IO.File.Copy(file, System.IO.Path.Combine(uri, System.IO.Path.GetFileName(file)), true);
                         }
                         catch (Exception ex)
                         {
@@ -211,7 +209,7 @@ namespace Jalrovik.CounterFileSending.Controller
 
                         try
                         {
-                            System.IO.File.Delete(SOURCE_FOLDER + "\\" + System.IO.Path.GetFileName(file));
+                            System.IO.File.Delete(System.IO.Path.Combine(SOURCE_FOLDER, System.IO.Path.GetFileName(file)));
                         }
                         catch (Exception ex)
                         {

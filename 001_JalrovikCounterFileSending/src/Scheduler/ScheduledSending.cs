@@ -40,8 +40,8 @@ namespace Jalrovik.CounterFileSending.Scheduler
         {
             try
             {
-                IScheduler sched = Quartz.Impl.StdSchedulerFactory.GetDefaultScheduler();
-                sched.Start();
+                IScheduler sched = Quartz.Impl.StdSchedulerFactory.GetDefaultScheduler().GetAwaiter().GetResult();
+                sched.Start().GetAwaiter().GetResult();
 
                 ITrigger trigger = GetTrigger();
 
@@ -51,7 +51,7 @@ namespace Jalrovik.CounterFileSending.Scheduler
 
                     IJobDetail job = JobBuilder.Create<ScheduledJob>()
                         .Build();
-                    sched.ScheduleJob(job, trigger);
+                    sched.ScheduleJob(job, trigger).GetAwaiter().GetResult();
                     if (intervalMode == 0)
                     {
                         logger.Debug("Schedule: Daily");
@@ -80,7 +80,7 @@ namespace Jalrovik.CounterFileSending.Scheduler
                         IJobDetail job = JobBuilder.Create<ScheduledJob>()
                             .Build();
 
-                        sched.ScheduleJob(job, newTrigger);
+                        sched.ScheduleJob(job, newTrigger).GetAwaiter().GetResult();
                         logger.Debug("Schedule: Weekly");
                         logger.Debug("Trigger: " + newTrigger.ToString() + " Count: " + counter.ToString());
                         counter = counter + 1;
@@ -97,12 +97,12 @@ namespace Jalrovik.CounterFileSending.Scheduler
 
         public void UnschedleCurrentJobs(IScheduler scheduler)
         {
-            var jobTriggers = scheduler.GetTriggerKeys(Quartz.Impl.Matchers.GroupMatcher<TriggerKey>.AnyGroup());
+            var jobTriggers = scheduler.GetTriggerKeys(Quartz.Impl.Matchers.GroupMatcher<TriggerKey>.AnyGroup()).GetAwaiter().GetResult();
             if (jobTriggers.Count > 0)
             {
                 foreach (var jobTrigger in jobTriggers)
                 {
-                    scheduler.UnscheduleJob(jobTrigger);
+                    scheduler.UnscheduleJob(jobTrigger).GetAwaiter().GetResult();
                 }
             }
         }
