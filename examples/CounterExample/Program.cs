@@ -15,10 +15,12 @@ using Jalrovik.Device.Controller.DeviceController;
 namespace CounterExample
 {
     /// <summary>
-    /// The counter tool's part for a network printer, in the working folder:
-    ///   CounterExample ADDRESS NAME DRIVER status
-    ///   CounterExample ADDRESS NAME DRIVER send csv|xml
-    ///   CounterExample ADDRESS NAME DRIVER schedule csv|xml daily|weekly|monthly HH:MM DAY|DATE SERVER FOLDER USER PASSWORD
+    /// The counter tool's part for a network printer (ADDRESS) or a USB one ("usb"), in the
+    /// working folder:
+    ///   CounterExample ADDRESS|usb NAME DRIVER status
+    ///   CounterExample ADDRESS|usb NAME DRIVER dialog
+    ///   CounterExample ADDRESS|usb NAME DRIVER send csv|xml
+    ///   CounterExample ADDRESS|usb NAME DRIVER schedule csv|xml daily|weekly|monthly HH:MM DAY|DATE SERVER FOLDER USER PASSWORD
     /// DAY is a day of the week (Monday ...) for weekly, DATE a day of the month for monthly, "-" otherwise.
     /// </summary>
     static class Program
@@ -27,10 +29,11 @@ namespace CounterExample
         {
             if (args.Length < 4 || (args[3] == "send" && args.Length != 5) || (args[3] == "schedule" && args.Length != 12))
             {
-                Console.WriteLine("usage: CounterExample ADDRESS NAME DRIVER status | send csv|xml | schedule csv|xml daily|weekly|monthly HH:MM DAY|DATE SERVER FOLDER USER PASSWORD");
+                Console.WriteLine("usage: CounterExample ADDRESS|usb NAME DRIVER status | dialog | send csv|xml | schedule csv|xml daily|weekly|monthly HH:MM DAY|DATE SERVER FOLDER USER PASSWORD");
                 return 2;
             }
-            ApplicationData.ConnectionMode = ApplicationData.Connection.Network;
+            bool usb = args[0] == "usb";
+            ApplicationData.ConnectionMode = usb ? ApplicationData.Connection.USB : ApplicationData.Connection.Network;
             ApplicationData.DeviceIP = args[0];
             ApplicationData.DeviceName = args[1];
             ApplicationData.DriverName = args[2];
@@ -39,25 +42,56 @@ namespace CounterExample
             Directory.CreateDirectory(FinalDefinition.APP_DATA);
 
             NetworkDeviceController device = new NetworkDeviceController();
-            string status = device.GetDeviceStatus(ApplicationData.DeviceIP);
+            if (usb)
+            {
+                // As the counter tool does: SendFileController.ScheduledSending reads the device here.
+                MailSlotControllerData.UsbDeviceController = new USBDeviceController();
+            }
+            try
+            {
+                return Run(args, usb, device, MailSlotControllerData.UsbDeviceController);
+            }
+            finally
+            {
+                // Ends the USB controller's mailslot server thread.
+                MailSlotControllerData.UsbDeviceController?.CloseHandler();
+            }
+        }
+
+        private static int Run(string[] args, bool usb, NetworkDeviceController device, USBDeviceController usbDevice)
+        {
+            string status = usb ? usbDevice.GetDeviceStatus() : device.GetDeviceStatus(ApplicationData.DeviceIP);
             Console.WriteLine("Status: " + status);
             if (status == NetworkDeviceController.resmgr.GetString("status_offline"))
             {
                 return 1;
             }
-            device.HandleNewDeviceEvent();
-            ApplicationData.SerialNumber = device.GetSerialNumber();
+            if (!usb)
+            {
+                device.HandleNewDeviceEvent();
+            }
+            ApplicationData.SerialNumber = usb ? usbDevice.GetSerialNumber() : device.GetSerialNumber();
+            int printCount = usb ? usbDevice.GetPrintCount() : device.GetPrintCount();
+            string scanCount = usb ? usbDevice.GetScanCount() : device.GetScanCount();
+            SnmpTarget target = (SnmpTarget)AdaptorFactory.Instance.GetTarget("Snmp", new Hashtable { { "address", ApplicationData.DeviceIP } });
+            SNMPDeviceController snmp = new SNMPDeviceController(null, target);
+            ArrayList printed = usb ? usbDevice.GetFuncBasePrintedCount() : snmp.SnmpGetFuncBasePrintedCount();
+            ArrayList scanned = usb ? usbDevice.GetFuncBaseScannedCount() : snmp.SnmpGetFullScanCount();
+            ArrayList printerOnly = usb ? usbDevice.GetFuncBasePrintedCount_PRT() : snmp.SnmpGetPrintCount_Printer();
 
             switch (args[3])
             {
                 case "status":
-                    ShowCounters(device);
+                    ShowCounters(printCount, scanCount, printed, scanned, printerOnly);
+                    return 0;
+                case "dialog":
+                    ExportInDialog(printed, scanned, printerOnly);
                     return 0;
                 case "send":
-                    List<string> counters = new List<string> { device.GetPrintCount().ToString() };
+                    List<string> counters = new List<string> { printCount.ToString() };
                     if (!ApplicationData.IsPrinterModel)
                     {
-                        counters.Add(device.GetScanCount());
+                        counters.Add(scanCount);
                     }
                     string file = new ExportController(args[4]).StartExport(counters, false);
                     Console.WriteLine("Exported " + file);
@@ -72,23 +106,45 @@ namespace CounterExample
             }
         }
 
-        private static void ShowCounters(NetworkDeviceController device)
+        private static void ShowCounters(int printCount, string scanCount, ArrayList printed, ArrayList scanned, ArrayList printerOnly)
         {
             Console.WriteLine("Serial number: " + ApplicationData.SerialNumber);
-            Console.WriteLine("Printed pages: " + device.GetPrintCount());
-            Console.WriteLine("Scanned pages: " + device.GetScanCount());
-            SnmpTarget target = (SnmpTarget)AdaptorFactory.Instance.GetTarget("Snmp", new Hashtable { { "address", ApplicationData.DeviceIP } });
-            SNMPDeviceController snmp = new SNMPDeviceController(null, target);
+            Console.WriteLine("Printed pages: " + printCount);
+            Console.WriteLine("Scanned pages: " + scanCount);
             if (ApplicationData.IsPrinterModel)
             {
-                Console.WriteLine("Printed black and white, colour, total: " + string.Join(", ", snmp.SnmpGetPrintCount_Printer().ToArray()));
+                Console.WriteLine("Printed black and white, colour, total: " + string.Join(", ", printerOnly.ToArray()));
                 return;
             }
-            foreach (ArrayList row in snmp.SnmpGetFuncBasePrintedCount())
+            foreach (ArrayList row in printed)
             {
                 Console.WriteLine("Printed by printer, copier" + (ApplicationData.IsFAXSupported ? ", fax" : "") + ": " + string.Join(", ", row.ToArray()));
             }
-            Console.WriteLine("Scanned by copier, " + (ApplicationData.IsFAXSupported ? "fax, " : "") + "other, total: " + string.Join(", ", snmp.SnmpGetFullScanCount().ToArray()));
+            Console.WriteLine("Scanned by copier, " + (ApplicationData.IsFAXSupported ? "fax, " : "") + "other, total: " + string.Join(", ", scanned.ToArray()));
+        }
+
+        /// <summary>
+        /// The counter tool's export through a save dialog: the printed pages per function (both
+        /// image modes added up), the totals, the scanned pages, or for a printer model its own list.
+        /// </summary>
+        private static void ExportInDialog(ArrayList printed, ArrayList scanned, ArrayList printerOnly)
+        {
+            ArrayList perFunction = new ArrayList();
+            int[] totals = new int[2];
+            for (int function = 0; function < ((ArrayList)printed[0]).Count; function++)
+            {
+                int sum = 0;
+                for (int mode = 0; mode < printed.Count; mode++)
+                {
+                    int.TryParse((string)((ArrayList)printed[mode])[function], out int count);
+                    totals[mode] += count;
+                    sum += count;
+                }
+                perFunction.Add(sum.ToString());
+            }
+            // ExportToCSV writes every total but the last entry.
+            ArrayList total = new ArrayList { (totals[0] + totals[1]).ToString(), totals[0].ToString(), totals[1].ToString(), "" };
+            new ExportController("CSV").StartExport(perFunction, scanned, total, printerOnly);
         }
 
         /// <summary>
