@@ -7,7 +7,6 @@ using System.Windows.Forms;
 using System.Drawing;
 using System.Runtime.InteropServices;
 using HelperClasses;
-using HelperClasses.Properties;
 using Rectangle = System.Drawing.Rectangle;
 using System.Diagnostics;
 

@@ -2,7 +2,6 @@ using System;
 using System.Windows.Forms;
 using System.Runtime.InteropServices;
 using HelperClasses;
-using HelperClasses.Properties;
 using System.Diagnostics;
 using System.Linq;
 using System.Drawing;
