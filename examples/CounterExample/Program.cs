@@ -73,19 +73,25 @@ namespace CounterExample
             ApplicationData.SerialNumber = usb ? usbDevice.GetSerialNumber() : device.GetSerialNumber();
             int printCount = usb ? usbDevice.GetPrintCount() : device.GetPrintCount();
             string scanCount = usb ? usbDevice.GetScanCount() : device.GetScanCount();
-            SnmpTarget target = (SnmpTarget)AdaptorFactory.Instance.GetTarget("Snmp", new Hashtable { { "address", ApplicationData.DeviceIP } });
-            SNMPDeviceController snmp = new SNMPDeviceController(null, target);
-            ArrayList printed = usb ? usbDevice.GetFuncBasePrintedCount() : snmp.SnmpGetFuncBasePrintedCount();
-            ArrayList scanned = usb ? usbDevice.GetFuncBaseScannedCount() : snmp.SnmpGetFullScanCount();
-            ArrayList printerOnly = usb ? usbDevice.GetFuncBasePrintedCount_PRT() : snmp.SnmpGetPrintCount_Printer();
 
             switch (args[3])
             {
                 case "status":
-                    ShowCounters(printCount, scanCount, printed, scanned, printerOnly);
-                    return 0;
                 case "dialog":
-                    ExportInDialog(printed, scanned, printerOnly);
+                    // The function counters, read only for the two commands that use them.
+                    SnmpTarget target = (SnmpTarget)AdaptorFactory.Instance.GetTarget("Snmp", new Hashtable { { "address", ApplicationData.DeviceIP } });
+                    SNMPDeviceController snmp = new SNMPDeviceController(null, target);
+                    ArrayList printed = usb ? usbDevice.GetFuncBasePrintedCount() : snmp.SnmpGetFuncBasePrintedCount();
+                    ArrayList scanned = usb ? usbDevice.GetFuncBaseScannedCount() : snmp.SnmpGetFullScanCount();
+                    ArrayList printerOnly = usb ? usbDevice.GetFuncBasePrintedCount_PRT() : snmp.SnmpGetPrintCount_Printer();
+                    if (args[3] == "status")
+                    {
+                        ShowCounters(printCount, scanCount, printed, scanned, printerOnly);
+                    }
+                    else
+                    {
+                        ExportInDialog(printed, scanned, printerOnly);
+                    }
                     return 0;
                 case "send":
                     List<string> counters = new List<string> { printCount.ToString() };
