@@ -68,9 +68,6 @@ namespace System.ServiceProcess
             {
                 throw new InvalidOperationException("Service " + ServiceName + " is already running.");
             }
-            // mono-service refuses to start while a lock file exists, also one left by a host that
-            // did not end cleanly.
-            File.Delete(LockFile);
             // Not daemonized (mono-service forks unreliably from a running Mono program); the host
             // process outlives the caller.
             Process.Start(new ProcessStartInfo("mono-service", string.Format("--no-daemon -d:\"{0}\" -l:\"{1}\" \"{2}\"", Directory.GetCurrentDirectory(), LockFile, program)) { UseShellExecute = false }).Dispose();
@@ -119,7 +116,10 @@ namespace System.ServiceProcess
         }
 
         /// <summary>
-        /// The pid mono-service recorded for this service while that process runs, else 0.
+        /// The pid mono-service recorded for this service while that process runs, else 0. A lock
+        /// whose process has ended is removed: mono-service refuses to start while one exists, and
+        /// it leaves one behind when SIGTERM comes during OnStart, before its signal handlers are
+        /// set up, and ends it at once.
         /// </summary>
         private int ServicePid()
         {
@@ -129,12 +129,16 @@ namespace System.ServiceProcess
             }
             try
             {
-                return Process.GetProcessById(pid).HasExited ? 0 : pid;
+                if (!Process.GetProcessById(pid).HasExited)
+                {
+                    return pid;
+                }
             }
             catch (ArgumentException)
             {
-                return 0;
             }
+            File.Delete(LockFile);
+            return 0;
         }
 
         /// <summary>
