@@ -71,11 +71,11 @@ namespace Jalrovik.Device.Controller.DeviceController
                 string timeString = DateTime.Now.ToString("yyyyMMddHHmmss");
                 filePath = FinalDefinition.COUNTERMONITOR_MYDOCUMENTS_PATH + "CM_" 
                     + ApplicationData.SerialNumber + "_" + timeString + ".csv";
-                ExportToCSV(filePath, deviceCounters,displayMessage);
-                // The file is made read-only after writing even when the write failed, because
-                // ExportToCSV's result is not checked here; a later export to the same name would
-                // then fail to open it.
-                SetFileReadAccess(filePath, true);
+                // Read-only is set only after a successful write.
+                if (ExportToCSV(filePath, deviceCounters,displayMessage))
+                {
+                    SetFileReadAccess(filePath, true);
+                }
             }
 
             if (type.ToLower().Equals("xml"))
@@ -83,9 +83,11 @@ namespace Jalrovik.Device.Controller.DeviceController
                 string timeString = DateTime.Now.ToString("yyyyMMddHHmmss");
                 filePath = FinalDefinition.COUNTERMONITOR_MYDOCUMENTS_PATH 
                     + "CM_" + ApplicationData.SerialNumber + "_" + timeString + ".xml";
-                ExportToXML(filePath, deviceCounters, displayMessage);
-                // As with CSV, read-only is applied regardless of whether serialization succeeded.
-                SetFileReadAccess(filePath, true);
+                // As with CSV, read-only is set only after a successful write.
+                if (ExportToXML(filePath, deviceCounters, displayMessage))
+                {
+                    SetFileReadAccess(filePath, true);
+                }
             }
 
             // Returns the path that was attempted, not a confirmation that the file exists or is
@@ -105,9 +107,8 @@ namespace Jalrovik.Device.Controller.DeviceController
 			using (SaveFileDialog saveFileDialog = new SaveFileDialog())
 			{
 				string deviceName = ApplicationData.DeviceName;
-				// The dialog actually shown is this one, not the instance in the using block, so
-				// this one is not disposed when the method returns.
-				SaveFileDialog sfd = new SaveFileDialog();
+				// The dialog shown is the one of the using block, disposed when the method returns.
+				SaveFileDialog sfd = saveFileDialog;
 				sfd.Filter = resmgr.GetString("csv_file_filter") + "|*.csv";
 				sfd.DefaultExt = ".csv";
 				sfd.Title = resmgr.GetString("export_to_file");
@@ -148,9 +149,10 @@ namespace Jalrovik.Device.Controller.DeviceController
 			string separator = Thread.CurrentThread.CurrentCulture.TextInfo.ListSeparator;
 			string doubleQuote = "\"";
 
+			StreamWriter sw = null;
 			try
 			{
-				StreamWriter sw = new StreamWriter(sFullPath, false, Encoding.UTF8);
+				sw = new StreamWriter(sFullPath, false, Encoding.UTF8);
 				List<string> heading = new List<string>();
 				heading.Add(resmgr.GetString("model_name_row_title"));
 				heading.Add(resmgr.GetString("serial_number_row_title"));
@@ -239,6 +241,7 @@ namespace Jalrovik.Device.Controller.DeviceController
                 // Any failure, including an unwritable path, is logged at debug level only and
                 // reported to the user as a generic error.
                 logger.Debug("ExportController.ExportToCSV() Exception was caught: ", e);
+				sw?.Close();
 				if(Thread.CurrentThread.CurrentUICulture.TextInfo.IsRightToLeft)
 				{
 					MessageBox.Show(resmgr.GetString("export_to_file_error"), resmgr.GetString("counter_monitor"),
@@ -250,8 +253,6 @@ namespace Jalrovik.Device.Controller.DeviceController
 					MessageBox.Show(resmgr.GetString("export_to_file_error"), resmgr.GetString("counter_monitor"),
 					MessageBoxButtons.OK, MessageBoxIcon.Error);
 				}
-				// A failure after the writer is opened leaves the stream unclosed and the file
-				// locked until the writer is collected.
 				return false;
 			}
 		}
@@ -266,9 +267,10 @@ namespace Jalrovik.Device.Controller.DeviceController
             string separator = Thread.CurrentThread.CurrentCulture.TextInfo.ListSeparator;
             string doubleQuote = "\"";
 
+            StreamWriter sw = null;
             try
             {
-                StreamWriter sw = new StreamWriter(sFullPath, false, Encoding.UTF8);
+                sw = new StreamWriter(sFullPath, false, Encoding.UTF8);
                 List<string> heading = new List<string>();
                 heading.Add(resmgr.GetString("model_name_row_title"));
                 heading.Add(resmgr.GetString("serial_number_row_title"));
@@ -320,6 +322,7 @@ namespace Jalrovik.Device.Controller.DeviceController
             catch (Exception e)
             {
                 logger.Debug("ExportController.ExportToCSV_PRT() Exception was caught: ", e);
+                sw?.Close();
                 if (Thread.CurrentThread.CurrentUICulture.TextInfo.IsRightToLeft)
                 {
                     MessageBox.Show(resmgr.GetString("export_to_file_error"), resmgr.GetString("counter_monitor"),
@@ -382,19 +385,23 @@ namespace Jalrovik.Device.Controller.DeviceController
                     // deviceCounters must hold at least two integer strings for non-printer models
                     // and one for printers; otherwise int.Parse or indexing throws and false is
                     // returned.
-                    XMLSerializeToFile(
+                    if (!XMLSerializeToFile(
                         new CounterInformation(ApplicationData.DriverName, ApplicationData.SerialNumber,
                                             int.Parse(deviceCounters[0]), int.Parse(deviceCounters[1]), GetDateNow()),
-                        sFullPath);
+                        sFullPath))
+                    {
+                        return false;
+                    }
                 }
                 else
                 {
-                    XMLSerializeToFile(
+                    if (!XMLSerializeToFile(
                         new CounterPrinterInformation(ApplicationData.DriverName, ApplicationData.SerialNumber, 
-                                            int.Parse(deviceCounters[0]), GetDateNow()), sFullPath);
+                                            int.Parse(deviceCounters[0]), GetDateNow()), sFullPath))
+                    {
+                        return false;
+                    }
                 }
-                // The result of XMLSerializeToFile is ignored, so this method returns true even
-                // when writing failed.
                 if(displayMessage)
                 {
                     logger.Debug("ExportController.ExportToXML(): Export success");
@@ -418,10 +425,11 @@ namespace Jalrovik.Device.Controller.DeviceController
         {
             XmlDocument xmldoc = new XmlDocument();
 
-            // Opens the file named by x for writing, which truncates it, while the empty document
-            // is saved to path.
-            StreamWriter sr = new StreamWriter(x, false, Encoding.GetEncoding("iso-8859-7"));
-            xmldoc.Save(path);
+            // The document is saved to path through a writer in that encoding, closed afterwards.
+            using (StreamWriter sr = new StreamWriter(path, false, Encoding.GetEncoding("iso-8859-7")))
+            {
+                xmldoc.Save(sr);
+            }
 
             return xmldoc;
         }
@@ -437,10 +445,11 @@ namespace Jalrovik.Device.Controller.DeviceController
             string separator = Thread.CurrentThread.CurrentCulture.TextInfo.ListSeparator;
             string dquote = "\"";
 
+            StreamWriter sw = null;
             try
             {
                 // This overload shows no message box, so it can run without a user interface.
-                StreamWriter sw = new StreamWriter(sFullPath, false, Encoding.UTF8);
+                sw = new StreamWriter(sFullPath, false, Encoding.UTF8);
                 List<string> heading = new List<string>();
                 heading.Add(resmgr.GetString("model_name_row_title"));
                 heading.Add(resmgr.GetString("serial_number_row_title"));
@@ -480,8 +489,10 @@ namespace Jalrovik.Device.Controller.DeviceController
                 
                 return true;
             }
-            catch (Exception)
+            catch (Exception e)
             {
+                logger.Debug("ExportController.ExportToCSV() Exception was caught: ", e);
+                sw?.Close();
                 return false;
             }
         }

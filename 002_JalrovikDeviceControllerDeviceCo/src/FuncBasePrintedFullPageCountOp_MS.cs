@@ -86,7 +86,7 @@ namespace Jalrovik.Device.Controller.DeviceController
                         //Make sure thread is alive/started
                         do
                         { }
-                        while (!threadGetFunc.IsAlive);
+                        while (threadGetFunc.ThreadState == ThreadState.Unstarted);
 
                         Thread.Sleep(1);
                         threadGetFunc.Join();
@@ -174,7 +174,7 @@ namespace Jalrovik.Device.Controller.DeviceController
                     //Make sure thread is alive/started
                     do
                     { }
-                    while (!threadGetFunc.IsAlive);
+                    while (threadGetFunc.ThreadState == ThreadState.Unstarted);
 
                     Thread.Sleep(1);
                     threadGetFunc.Join();

@@ -53,7 +53,7 @@ namespace Jalrovik.Device.Controller.DeviceController
             //Make sure thread is alive/started
             do
             { }
-            while (!threadGetFunc.IsAlive);
+            while (threadGetFunc.ThreadState == ThreadState.Unstarted);
 
             Thread.Sleep(1);
             threadGetFunc.Join();
@@ -123,7 +123,7 @@ namespace Jalrovik.Device.Controller.DeviceController
             //Make sure thread is alive/started
             do
             { }
-            while (!threadGetFunc.IsAlive);
+            while (threadGetFunc.ThreadState == ThreadState.Unstarted);
 
             Thread.Sleep(1);
             threadGetFunc.Join();
@@ -196,7 +196,7 @@ namespace Jalrovik.Device.Controller.DeviceController
             //Make sure thread is alive/started
             do
             { }
-            while (!threadGetFunc.IsAlive);
+            while (threadGetFunc.ThreadState == ThreadState.Unstarted);
 
             Thread.Sleep(1);
             threadGetFunc.Join();

@@ -152,9 +152,9 @@ namespace Jalrovik.Device.Controller.DeviceController
 
                 }
             }
-            catch(Exception)
+            catch(Exception e)
             {
-                logger.Info("RunMailslotServer error.");
+                logger.Error("RunMailslotServer error: " + e.Message);
             }
 
             Console.WriteLine("[Info] Stopping server...");

@@ -97,8 +97,7 @@ namespace Jalrovik.Device.Controller.DeviceController
             LoadModelGroups(document, out _modelGroups);
 
             // Second pass gathers direct models plus models of named child groups into
-            // newModelGroup, but the list is not stored, so _modelGroups keeps only direct
-            // members.
+            // newModelGroup and stores it as the group's list.
             XmlNodeList nodeList = document.SelectNodes("counter/model-group");
             for (int i = 0; i < nodeList.Count; i++)
             {
@@ -131,6 +130,12 @@ namespace Jalrovik.Device.Controller.DeviceController
                             }
                         }
                     }
+                }
+
+                string groupName = nodeList[i].Attributes?.GetNamedItem("name")?.Value ?? string.Empty;
+                if (_modelGroups.ContainsKey(groupName))
+                {
+                    _modelGroups[groupName] = newModelGroup;
                 }
             }
         }

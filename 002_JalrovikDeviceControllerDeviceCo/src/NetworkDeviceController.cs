@@ -135,8 +135,6 @@ namespace Jalrovik.Device.Controller.DeviceController
                 settings["address"] = ipAddress;
                 try
                 {
-                    // Unlike HandleNewDeviceEvent, this method never frees the adaptor it
-                    // obtained.
                     st = (Fenvevo.Core.Adaptors.Snmp.SnmpTarget)af.GetTarget("Snmp", settings);
 
                     SNMPDeviceController SNMP = new SNMPDeviceController(sa, st);
@@ -162,6 +160,8 @@ namespace Jalrovik.Device.Controller.DeviceController
                     logger.Error("MainList: HandleNewDeviceEvent : Can not find device.");
                     logger.Debug(e.ToString());
                 }
+                // Freed on both success and failure, as in HandleNewDeviceEvent.
+                af.FreeAdaptor(sa);
              }
             logger.Info("NetworkDeviceController.GetDeviceStatus() - STATUS: " + DeviceStatus);
 			return DeviceStatus;

@@ -89,10 +89,9 @@ namespace Jalrovik.Device.Controller.DeviceController
                     {
                         SnmpValue value = data.ToValue(0);
                         // hrPrinterDetectedErrorState is a bit string, and only its first octet is
-                        // used. A first octet above 127 does not fit in an sbyte, so
-                        // Convert.ToSByte throws and the method returns null.
+                        // used, kept bit for bit (a first octet above 127 is negative).
                         if (1 <= value.Octet.Length)
-                            detectedErrorState = Convert.ToSByte(value.Octet[0]);
+                            detectedErrorState = unchecked((sbyte)value.Octet[0]);
                     }
                     else
                     {
@@ -109,8 +108,7 @@ namespace Jalrovik.Device.Controller.DeviceController
             }
             catch (Exception ex)
             {
-                // Any exception, including the SByte overflow above, yields null rather than an
-                // offline or error string.
+                // Any exception yields null rather than an offline or error string.
                 logger.Error("SnmpGetStatus: Exception occured - " + ex.Message);
                 strStatus = null;
             }
@@ -124,7 +122,7 @@ namespace Jalrovik.Device.Controller.DeviceController
             string strStatus;
             // Any set bit in the error octet takes priority over the device and printer status
             // codes. -1 (not read) and 0 both fall through to the status codes.
-            if (detectedErrorState > 0)
+            if (detectedErrorState != 0 && detectedErrorState != -1)
             {
                 // Bit 0x20 alone decides between ready and error, whatever other bits are set. For
                 // example, 0x24 gives ready and 0x04 gives error.

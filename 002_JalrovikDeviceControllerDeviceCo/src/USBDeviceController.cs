@@ -99,7 +99,7 @@ namespace Jalrovik.Device.Controller.DeviceController
                     thread.Start(isStatus);
                     // Spins until the thread has actually started, then joins; the join alone
                     // blocks the caller until the reply is read or the reader gives up.
-                    do { } while (!thread.IsAlive);
+                    do { } while (thread.ThreadState == ThreadState.Unstarted);
                     Thread.Sleep(1);
                     thread.Join();
 
@@ -215,7 +215,7 @@ namespace Jalrovik.Device.Controller.DeviceController
             logger.Info("GetSerialNumber() Method >> Start Thread");
             Thread thread = new Thread(new ParameterizedThreadStart(mailSlotController.PopulateClientToolMailSlotResponse));
             thread.Start(isStatus);
-            do { } while (!thread.IsAlive);
+            do { } while (thread.ThreadState == ThreadState.Unstarted);
             Thread.Sleep(1);
             thread.Join();
             logger.Info("GetSerialNumber() Method >> End Thread");
@@ -278,7 +278,7 @@ namespace Jalrovik.Device.Controller.DeviceController
             logger.Info("GetPrintCount() Method >> Start Thread");
             Thread thread = new Thread(new ParameterizedThreadStart(mailSlotController.PopulateClientToolMailSlotResponse));
             thread.Start(isStatus);
-            do { } while (!thread.IsAlive);
+            do { } while (thread.ThreadState == ThreadState.Unstarted);
             Thread.Sleep(1);
             thread.Join();
             logger.Info("GetPrintCount() Method >> End Thread");
@@ -344,7 +344,7 @@ namespace Jalrovik.Device.Controller.DeviceController
             logger.Info("GetScanCount() Method >> Start Thread");
             Thread thread = new Thread(new ParameterizedThreadStart(mailSlotController.PopulateClientToolMailSlotResponse));
             thread.Start(isStatus);
-            do { } while (!thread.IsAlive);
+            do { } while (thread.ThreadState == ThreadState.Unstarted);
             Thread.Sleep(1);
             thread.Join();
             logger.Info("GetScanCount() Method >> End Thread");

@@ -77,9 +77,9 @@ namespace LogUtils
                         var returnedSAM = "";
                         var returnedUPN = "";
 
-                        if (entry.Attributes["name"] != null)
+                        if (entry.Attributes["samaccountname"] != null)
                         {
-                            returnedSAM = entry.Attributes["name"][0].ToString();
+                            returnedSAM = entry.Attributes["samaccountname"][0].ToString();
                         }
 
                         if (entry.Attributes["userprincipalname"] != null)

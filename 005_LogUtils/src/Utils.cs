@@ -21,6 +21,36 @@ namespace LogUtils
         private static readonly TimeSpan serviceTimeout = TimeSpan.FromSeconds(10);
 
         /// <summary>
+        /// Lets the formatter build only this library's data types, their lists and plain values,
+        /// so a data file cannot name any other type.
+        /// </summary>
+        private sealed class DataBinder : System.Runtime.Serialization.SerializationBinder
+        {
+            public override Type BindToType(string assemblyName, string typeName)
+            {
+                Type type = Type.GetType(typeName + ", " + assemblyName);
+                if (type == null || !IsDataType(type))
+                {
+                    throw new System.Runtime.Serialization.SerializationException("Type not allowed in a data file: " + typeName);
+                }
+                return type;
+            }
+
+            private static bool IsDataType(Type type)
+            {
+                if (type.IsArray)
+                {
+                    return IsDataType(type.GetElementType());
+                }
+                if (type.IsGenericType)
+                {
+                    return type.GetGenericTypeDefinition() == typeof(System.Collections.Generic.List<>) && IsDataType(type.GetGenericArguments()[0]);
+                }
+                return type.Assembly == typeof(DataBinder).Assembly || type.IsPrimitive || type.IsEnum || type == typeof(string) || type == typeof(DateTime);
+            }
+        }
+
+        /// <summary>
         /// The cipher of the data files, keyed from the password and salt.
         /// </summary>
         private static Rijndael CreateRijndael()
@@ -83,6 +113,7 @@ namespace LogUtils
                     using (CryptoStream decryptCryptoStream = new CryptoStream(fileStream, decryptrijndael.CreateDecryptor(), CryptoStreamMode.Read))
                     {
                         System.Runtime.Serialization.Formatters.Binary.BinaryFormatter formatter = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
+                        formatter.Binder = new DataBinder();
                         ClassData = (T)formatter.Deserialize(decryptCryptoStream);
                     }
                 }

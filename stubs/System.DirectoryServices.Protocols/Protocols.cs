@@ -148,8 +148,8 @@ namespace System.DirectoryServices.Protocols
         public TimeSpan Timeout { get; set; }
 
         /// <summary>
-        /// Succeeds when the host is one the directory answers for and an entry's name, user
-        /// principal name or dn, with its password, matches the credential.
+        /// Succeeds when the host is one the directory answers for and an entry's account name
+        /// (sAMAccountName), user principal name or dn, with its password, matches the credential.
         /// </summary>
         public void Bind()
         {
@@ -160,7 +160,7 @@ namespace System.DirectoryServices.Protocols
             }
 
             bool known = blocks.Any(block =>
-                Values(block, "name").Concat(Values(block, "userPrincipalName")).Concat(Values(block, "dn")).Contains(credential.UserName, StringComparer.OrdinalIgnoreCase)
+                Values(block, "sAMAccountName").Concat(Values(block, "userPrincipalName")).Concat(Values(block, "dn")).Contains(credential.UserName, StringComparer.OrdinalIgnoreCase)
                 && Values(block, "password").Contains(credential.Password));
             if (!known)
             {

@@ -163,7 +163,7 @@ namespace System.Management
         }
     }
 
-    public class ManagementObjectSearcher
+    public class ManagementObjectSearcher : IDisposable
     {
         private const string DataFile = "wmi.xml";
 
@@ -195,6 +195,10 @@ namespace System.Management
             return new ManagementObjectCollection(data.Root.Elements()
                 .Where(e => e.Name.LocalName.Equals(Query.ClassName, StringComparison.OrdinalIgnoreCase))
                 .Select(e => new ManagementObject(e, file)).ToList());
+        }
+
+        public void Dispose()
+        {
         }
     }
 }

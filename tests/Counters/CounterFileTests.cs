@@ -59,6 +59,10 @@ namespace Tests.Counters
                 Assert.Equal(12, counters.Print);
                 Assert.Equal(34, counters.Scan);
             }
+
+            File.WriteAllText("kept.txt", "kept");
+            try { new ExportController("XML").SaveDocument("kept.txt", "document.xml"); } catch (System.Xml.XmlException) { }
+            Assert.Equal("kept", File.ReadAllText("kept.txt"));
         }
 
         [Fact]
@@ -76,6 +80,34 @@ namespace Tests.Counters
             string eventLog = DataController.GenerateEventLogFile();
             Assert.Equal(FinalDefinition.COUNTERMONITOR_MYDOCUMENTS_PATH.TrimEnd(Path.DirectorySeparatorChar), Path.GetDirectoryName(eventLog));
             Assert.Contains("Failed", File.ReadAllText(eventLog));
+        }
+
+        [Fact]
+        public void ForeignOrBrokenDataIsNeitherLoadedNorOverwritten()
+        {
+            string foreign = FinalDefinition.APP_DATA + "foreign.dat";
+            Assert.True(DataController.SaveData(new global::LogUtils.ServerSettings(), foreign));
+            Assert.False(DataController.LoadData(out object loaded, foreign));
+
+            string logFile = FinalDefinition.APP_DATA + FinalDefinition.COUNTERMONITOR_LOGEVENTSHISTORYDATA;
+            File.WriteAllText(logFile, "unreadable");
+            Assert.False(DataController.LogEventRecord(new LogEvent { Type = LogEvent.EventType.Send, Result = "Success" }));
+            Assert.Equal("unreadable", File.ReadAllText(logFile));
+
+            File.Delete(logFile);
+            Assert.True(DataController.LogEventRecord(new LogEvent { Type = LogEvent.EventType.Send, Result = "Success" }));
+            Directory.Delete(FinalDefinition.COUNTERMONITOR_MYDOCUMENTS_PATH);
+            Assert.Equal("", DataController.GenerateEventLogFile());
+        }
+
+        [Fact]
+        public void AnAdministratorLogsInByAccountNameAndNoPasswordIsShown()
+        {
+            UserValue admin = new UserValue { Hostname = "localhost", Port = "389", UserDN = "logadmin", Password = "admin-pass", Searchbase = "DC=example,DC=local" };
+            Assert.True(UserController.LoginLdap(ref admin));
+            Assert.Equal(1, admin.IsAdmin);
+            Assert.DoesNotContain("admin-pass", admin.ToString());
+            Assert.DoesNotContain("admin-pass", new ServerSettingsData { Password = "admin-pass" }.ToString());
         }
 
         [Fact]

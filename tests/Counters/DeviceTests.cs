@@ -37,6 +37,7 @@ namespace Tests.Counters
             Assert.Equal("Processing", Status(0, 5, 4));
             Assert.Equal("Ready", Status(-1, 2, 3));
             Assert.Equal("Error", Status(0, 3, 3));
+            Assert.Equal("Error", Status(unchecked((sbyte)0x80), 2, 3));
         }
 
         [Fact]

@@ -35,13 +35,18 @@ namespace Tests.LogUtils
         }
 
         [Fact]
-        public void MissingFileAnswersFalseAndKeepsTheObject()
+        public void MissingOrForeignFileAnswersFalseAndKeepsTheObject()
         {
             ImageLogClassData data = new ImageLogClassData();
             ImageLogClassData before = data;
 
             Assert.False(Utils.LoadData(ref data, Defines.DATAFILENAME_FULLPATH));
             Assert.Same(before, data);
+
+            Assert.True(Utils.SaveData(new Jalrovik.CounterFileSending.ValueObjects.ServerSettingsData(), Defines.DATAFILENAME_FULLPATH));
+            object foreign = data;
+            Assert.False(Utils.LoadData(ref foreign, Defines.DATAFILENAME_FULLPATH));
+            Assert.Same(before, foreign);
         }
     }
 }

@@ -23,6 +23,10 @@ namespace Tests.LogUtils
 
             Assert.True(session.IsLoginOK);
             Assert.Equal(1, entered.IsAdmin);
+
+            User byAccountName = Entered("logadmin", "admin-pass");
+            session.Login(byAccountName);
+            Assert.Equal(1, byAccountName.IsAdmin);
         }
 
         [Fact]

@@ -13,6 +13,36 @@ namespace Jalrovik.CounterFileSending.Controller
         private const string password = "<ENCRYPTION_PASSWORD>";
         private const string salt = "<ENCRYPTION_SALT>";
 
+        /// <summary>
+        /// Lets the formatter build only this library's data types, their lists and plain values,
+        /// so a data file cannot name any other type.
+        /// </summary>
+        private sealed class DataBinder : System.Runtime.Serialization.SerializationBinder
+        {
+            public override Type BindToType(string assemblyName, string typeName)
+            {
+                Type type = Type.GetType(typeName + ", " + assemblyName);
+                if (type == null || !IsDataType(type))
+                {
+                    throw new System.Runtime.Serialization.SerializationException("Type not allowed in a data file: " + typeName);
+                }
+                return type;
+            }
+
+            private static bool IsDataType(Type type)
+            {
+                if (type.IsArray)
+                {
+                    return IsDataType(type.GetElementType());
+                }
+                if (type.IsGenericType)
+                {
+                    return type.GetGenericTypeDefinition() == typeof(List<>) && IsDataType(type.GetGenericArguments()[0]);
+                }
+                return type.Assembly == typeof(DataBinder).Assembly || type.IsPrimitive || type.IsEnum || type == typeof(string) || type == typeof(DateTime);
+            }
+        }
+
         public static bool SaveData(Object ClassData, String FileName, bool toHideFile = true)
         {
             bool DataSaved = false;
@@ -29,6 +59,7 @@ namespace Jalrovik.CounterFileSending.Controller
                     // Serialization and Save
                     using (System.IO.FileStream fileStream = new System.IO.FileStream(FileName, System.IO.FileMode.OpenOrCreate))
                     {
+                        fileStream.SetLength(0);
                         using (CryptoStream encryptCryptoStream = new CryptoStream(fileStream, encryptrijndael.CreateEncryptor(), CryptoStreamMode.Write))
                         {
                             System.Runtime.Serialization.Formatters.Binary.BinaryFormatter formatter = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
@@ -76,6 +107,7 @@ namespace Jalrovik.CounterFileSending.Controller
                         using (CryptoStream decryptCryptoStream = new CryptoStream(fileStream, decryptrijndael.CreateDecryptor(), CryptoStreamMode.Read))
                         {
                             System.Runtime.Serialization.Formatters.Binary.BinaryFormatter formatter = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
+                            formatter.Binder = new DataBinder();
                             ClassData = (T)formatter.Deserialize(decryptCryptoStream);
                         }
 
@@ -132,6 +164,11 @@ namespace Jalrovik.CounterFileSending.Controller
             {
                 if (history == null)
                 {
+                    // A log that exists but cannot be read is kept rather than overwritten.
+                    if (File.Exists(FinalDefinition.APP_DATA + FinalDefinition.COUNTERMONITOR_LOGEVENTSHISTORYDATA))
+                    {
+                        return false;
+                    }
                     history = new LogHistory();
                     history.LogEventHistory = new List<LogEvent>();
                 }
@@ -188,7 +225,10 @@ namespace Jalrovik.CounterFileSending.Controller
             if (DataController.LoadData<LogHistory>(out history, FinalDefinition.APP_DATA + FinalDefinition.COUNTERMONITOR_LOGEVENTSHISTORYDATA))
             {
                 exportedPath = Path.Combine(FinalDefinition.COUNTERMONITOR_MYDOCUMENTS_PATH, "EVENTLOG_" + DateTime.Now.ToString("yyyyMMddHHmmss") + ".xml");
-                XMLSerializeToFile<LogHistory>(history, exportedPath);
+                if (!XMLSerializeToFile<LogHistory>(history, exportedPath))
+                {
+                    return "";
+                }
                 SetFileReadAccess(exportedPath, true);
             }
 

@@ -305,7 +305,9 @@ namespace Jalrovik.CounterFileSending.Controller
                     // Built from the stored address and folder as \\address\folder; the stored
                     // NetworkUri is used only for cancelling connections.
                     string networkUri = @"\\" + serverSettingsData.IPaddress + @"\" + serverSettingsData.FolderPath;
-                    if (TestConnection(networkUri, serverSettingsData.Username, serverSettingsData.Password))
+                    // TestConnection releases its connection, so the copy connects again.
+                    if (TestConnection(networkUri, serverSettingsData.Username, serverSettingsData.Password)
+                        && ConnectToShare(networkUri, serverSettingsData.Username, serverSettingsData.Password))
                     {
                         CopyFiles(networkUri, fileName);
                         // The local export is deleted only after the copy returns without
@@ -482,17 +484,17 @@ namespace Jalrovik.CounterFileSending.Controller
 
                 }
             }
-            catch
+            catch (Exception error)
             {
-                // Any exception before the send is recorded with the manual-send string as both
-                // history and result.
+                // Any exception before the send is recorded as a failed automatic send.
+                logger.Debug("SendFileController.ScheduledSending() error: " + error.ToString());
                 DataController.LogEventRecord(
                                 new LogEvent()
                                 {
                                     DateAndTime = DataController.GetDate(),
                                     Type = LogEvent.EventType.Send,
-                                    History = StringController.GetStringId("event_log_manual_send"),
-                                    Result = StringController.GetStringId("event_log_manual_send")
+                                    History = StringController.GetStringId("event_log_automatic_send"),
+                                    Result = StringController.GetStringId("event_log_error_result")
                                 });
             }
 
@@ -581,12 +583,15 @@ namespace Jalrovik.CounterFileSending.Controller
             ManagementClass managClass = new ManagementClass("Win32_Share");
             try
             {
-                foreach (ManagementObject obj in searcher.Get())
+                using (ManagementObjectCollection shares = searcher.Get())
                 {
-                    var sharename = obj.GetPropertyValue("Name").ToString();
-                    if (folderName.Equals(sharename))
+                    foreach (ManagementObject obj in shares)
                     {
-                        return true;
+                        var sharename = obj.GetPropertyValue("Name").ToString();
+                        if (folderName.Equals(sharename))
+                        {
+                            return true;
+                        }
                     }
                 }
                 return false;
@@ -595,6 +600,11 @@ namespace Jalrovik.CounterFileSending.Controller
             {
                 logger.Debug("SendFileController.CheckFolder() error: " + error.StackTrace);
                 return false;
+            }
+            finally
+            {
+                searcher.Dispose();
+                managClass.Dispose();
             }
             
         }

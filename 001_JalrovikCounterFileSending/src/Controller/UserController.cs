@@ -61,9 +61,9 @@ namespace Jalrovik.CounterFileSending.Controller
                         var returnedSAM = "";
                         var returnedUPN = "";
 
-                        if (entry.Attributes["name"] != null)
+                        if (entry.Attributes["samaccountname"] != null)
                         {
-                            returnedSAM = entry.Attributes["name"][0].ToString();
+                            returnedSAM = entry.Attributes["samaccountname"][0].ToString();
                         }
 
                         if (entry.Attributes["userprincipalname"] != null)
@@ -93,6 +93,7 @@ namespace Jalrovik.CounterFileSending.Controller
 
             catch (Exception ex)
             {
+                logger.Debug("UserController.LoginLdap() error: " + ex.ToString());
                 loginSuccessful = false;
             }
 

@@ -90,7 +90,7 @@ namespace Jalrovik.CounterFileSending.Scheduler
 
             catch (Exception ex)
             {
-                logger.Debug("ScheduledSending.Start() error: " + ex.StackTrace);
+                logger.Debug("ScheduledSending.Start() error: " + ex.ToString());
             }
 
         }

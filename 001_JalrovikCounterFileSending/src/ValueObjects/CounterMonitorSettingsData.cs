@@ -88,7 +88,7 @@ namespace Jalrovik.CounterFileSending.ValueObjects
             return "ServerSettings.IPaddress = " + IPaddress + "\n"
                    + "ServerSettings.NetworkUri = " + NetworkUri + "\n"
                    + "ServerSettings.Username = " + Username + "\n"
-                   + "ServerSettings.Password = " + Password + "\n"
+                   + "ServerSettings.Password = ********\n"
                    + "ServerSettings.FolderPath = " + FolderPath;
         }
 

@@ -23,7 +23,7 @@ namespace Jalrovik.CounterFileSending.ValueObjects
             return "User.Hostname = " + Hostname + "\n"
                    + "User.Port = " + Port + "\n"
                    + "User.UserDN = " + UserDN + "\n"
-                   + "User.Password = " + Password + "\n"
+                   + "User.Password = ********\n"
                    + "User.Searchbase = " + Searchbase + "\n"
                    + "User.IsAdmin = " + IsAdmin.ToString();
         }
