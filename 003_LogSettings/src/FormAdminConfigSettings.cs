@@ -193,7 +193,6 @@ namespace LogSettings
                 if (Utils.LoadData<ImageLogClassData>(ref this.cImageLogClassData, fileSelectionPath))
                 {
                     logMode = this.cImageLogClassData.LogMode.IsEnabled;
-                    AppDataStore();
 
                     #region WriteHistory
                     LogHistory lh = new LogHistory();
@@ -214,6 +213,11 @@ namespace LogSettings
 
                     Utils.SaveData(lh, Defines.CHANGEHISTORY_FULLPATH, true);
                     #endregion
+
+                    // The saved data is read as the old settings above before the upload replaces
+                    // it, and its sending interval history goes on.
+                    cImageLogClassData.ChangeHistory = cImageLogClassDataOld.ChangeHistory ?? cImageLogClassData.ChangeHistory;
+                    AppDataStore();
 
                     SendFileController smbFileSendingController = new SendFileController();
                     // Environment.Exit ends the process at once without closing forms or raising
@@ -289,7 +293,7 @@ namespace LogSettings
         private void AppDataStore()
         {
             ImageLogClassData data = new ImageLogClassData();
-            cImageLogClassData.ChangeHistory.SendingIntervalChanges = new List<SendingIntervalChanges>();
+            cImageLogClassData.ChangeHistory.SendingIntervalChanges = cImageLogClassData.ChangeHistory.SendingIntervalChanges ?? new List<SendingIntervalChanges>();
             // data refers to the same object as cImageLogClassData, not a copy, so changes made
             // through data also change the field.
             data = cImageLogClassData;

@@ -42,6 +42,8 @@ namespace LogSettings
         public FormBrowseConfigSettings()
         {
             InitializeComponent();
+            // Closed in any other way than by a successful OK, the dialog passes no path.
+            FormClosing += (o, e) => { if (DialogResult != DialogResult.OK) { sFileName = ""; } };
         }
 
         #region UI events
@@ -118,6 +120,7 @@ namespace LogSettings
                         MessageBox.Show(this, Resources.StringResources.msg_import_success, Resources.StringResources.dlg_name, MessageBoxButtons.OK, MessageBoxIcon.Information);
 
                     }
+                    DialogResult = DialogResult.OK;
                     Close();
                 }
             }

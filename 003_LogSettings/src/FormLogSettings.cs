@@ -146,9 +146,8 @@ namespace LogSettings
             // 2. Save Task Scheduler
             ImageLogClassData cImageLogClassData_Out = new  ImageLogClassData();
 
-            // The list is replaced by a new empty one, so the saved data holds only the entry
-            // added below.
-            cImageLogClassData.ChangeHistory.SendingIntervalChanges = new List<SendingIntervalChanges>();
+            // The earlier entries are kept; the oldest goes once the list passes MAX_HISTORY.
+            cImageLogClassData.ChangeHistory.SendingIntervalChanges = cImageLogClassData.ChangeHistory.SendingIntervalChanges ?? new List<SendingIntervalChanges>();
             // This copies the reference, not the object, so every change made through _Out is also
             // made to cImageLogClassData.
             cImageLogClassData_Out = cImageLogClassData;
@@ -548,6 +547,8 @@ namespace LogSettings
                     {
                         LogHist.EventLogRecord(cImageLogClassData, cImageLogClassDataOld, 0);
                     }
+                    // The sending interval history of the saved data goes on after the upload.
+                    cImageLogClassData.ChangeHistory = cImageLogClassDataOld.ChangeHistory ?? cImageLogClassData.ChangeHistory;
 
                     Utils.SaveData(LogHist, Defines.CHANGEHISTORY_FULLPATH);
 
@@ -693,7 +694,7 @@ namespace LogSettings
             // 2. Save Task Scheduler
             ImageLogClassData cImageLogClassData_Out = new ImageLogClassData();
 
-            cImageLogClassData.ChangeHistory.SendingIntervalChanges = new List<SendingIntervalChanges>();
+            cImageLogClassData.ChangeHistory.SendingIntervalChanges = cImageLogClassData.ChangeHistory.SendingIntervalChanges ?? new List<SendingIntervalChanges>();
             cImageLogClassData_Out = cImageLogClassData;
 
             cSendingIntervalChanges.NewSettings = cImageLogClassData_Out.SendingInterval.DeepClone<SendingInterval>();
@@ -802,11 +803,14 @@ namespace LogSettings
         /// <summary>
         /// This runs inside ProgressDlg. Its results go into fields that btn_send_Click reads only
         /// after the dialog has closed. Loading the data file into a local variable only decides
-        /// whether sending is tried; if loading fails, the fields keep their previous values.
+        /// whether sending is tried; until a send reports, the result is an error with no files.
         /// </summary>
         public void ManualSend()
         {
             ImageLogClassData cImageLogClassData = new ImageLogClassData();
+            manualSendResult = (int)Defines.ManaulSendingResult.FAILED_ERROR;
+            totalFiles = 0;
+            deletedFiles = 0;
 
 
             if (Utils.LoadData(ref cImageLogClassData, Defines.DATAFILENAME_FULLPATH))

@@ -309,17 +309,18 @@ namespace LogSettings
         }
 
         /// <summary>
-        /// Called on the worker thread. The user name is trimmed for the test only, while the saved
-        /// value is the text as typed.
+        /// Called on the worker thread, which reads the text boxes through the UI thread. The user
+        /// name is trimmed for the test only, while the saved value is the text as typed.
         /// </summary>
         private bool Test()
         {
             LogSettingsSmbFileSending.SendFileController sendFileController = new LogSettingsSmbFileSending.SendFileController();
+            string[] inputs = (string[])Invoke(new Func<string[]>(() => new[] { textBox_IPAddress.Text, textBox_FolderPath.Text, textBox_LoginUsername.Text, textBox_LoginPassword.Text }));
 
             // Same \\address\folder form as the saved NetworkUri.
-            string fullPath = @"\\" + textBox_IPAddress.Text + @"\" + textBox_FolderPath.Text;
+            string fullPath = @"\\" + inputs[0] + @"\" + inputs[1];
 
-            return sendFileController.TestConnection(fullPath, textBox_LoginUsername.Text.Trim(), textBox_LoginPassword.Text);
+            return sendFileController.TestConnection(fullPath, inputs[2].Trim(), inputs[3]);
         }
 
         private void btnBrowse_Click(object sender, EventArgs e)
@@ -341,16 +342,16 @@ namespace LogSettings
                     {
                         folderBrowserDialog.SelectedPath.ToString();
                         folderPath = folderBrowserDialog.SelectedPath;
-                        // Only the last path segment is kept as the folder.
-                        networkPath = GetFolder(folderPath);
+                        // Everything after the server is kept as the folder, e.g. \\srv\share\sub
+                        // gives "share\sub".
+                        networkPath = String.Join(@"\", folderPath.Split(new[] { '\\' }, StringSplitOptions.RemoveEmptyEntries).Skip(1));
 
                         convert = true;
                     }
 
                     if (convert)
                     {
-                        // The message is shown, but the textboxes below are still overwritten, so
-                        // the folder box becomes empty.
+                        // After the message the text boxes keep their values.
                         if (String.IsNullOrEmpty(networkPath))
                         {
                             if (System.Globalization.CultureInfo.CurrentUICulture.TextInfo.IsRightToLeft)
@@ -365,11 +366,13 @@ namespace LogSettings
                                     LogSettings.Resources.StringResources.dlg_name, MessageBoxButtons.OK, MessageBoxIcon.Error);
                             }
                         }
-
-                        textBox_FolderPath.Text = networkPath;
-                        // Takes the first non-empty segment. For example, \\srv\share\sub gives
-                        // "srv".
-                        textBox_IPAddress.Text = folderPath.Split(new [] { '\\' },StringSplitOptions.RemoveEmptyEntries).FirstOrDefault();
+                        else
+                        {
+                            textBox_FolderPath.Text = networkPath;
+                            // Takes the first non-empty segment. For example, \\srv\share\sub gives
+                            // "srv".
+                            textBox_IPAddress.Text = folderPath.Split(new [] { '\\' },StringSplitOptions.RemoveEmptyEntries).FirstOrDefault();
+                        }
                     }
                 }
             }

@@ -33,10 +33,10 @@ namespace LogSettings
             base.OnLoad(e);
 
             // Worker runs on the thread pool; the continuation is scheduled on the UI context and
-            // closes the dialog even when Worker throws.
+            // closes the dialog even when Worker throws, with the result Abort.
             System.Threading.Tasks.Task
             .Factory.StartNew(this.Worker)
-            .ContinueWith(t => { this.Close(); }, System.Threading.Tasks.TaskScheduler.FromCurrentSynchronizationContext());
+            .ContinueWith(t => { if (t.Exception != null) { this.DialogResult = DialogResult.Abort; } this.Close(); }, System.Threading.Tasks.TaskScheduler.FromCurrentSynchronizationContext());
 
         }
 

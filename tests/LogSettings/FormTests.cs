@@ -150,6 +150,30 @@ namespace Tests.LogSettingsForms
             form.PassFileName = good;
             AnswerDialog(box => box.Close(), () => Call(typeof(FormBrowseConfigSettings), form, "btn_ok_Click", null, EventArgs.Empty));
             Assert.Equal(good, form.PassFileName);
+
+            // Closed by the window's close button, the dialog passes no path.
+            FormBrowseConfigSettings closed = new FormBrowseConfigSettings { PassFileName = good };
+            AnswerDialog(dialog => dialog.Close(), () => closed.ShowDialog());
+            Assert.Equal("", closed.PassFileName);
+        }
+
+        [Fact]
+        public void SavingKeepsTheEarlierIntervalChangesAndASendWithoutDataIsAnError()
+        {
+            ImageLogClassData data = Data(0);
+            data.ChangeHistory.SendingIntervalChanges.Add(new SendingIntervalChanges { User = "earlier" });
+            FormLogSettings form = new FormLogSettings(data);
+            Call(typeof(FormLogSettings), form, "AppDataStore");
+
+            ImageLogClassData saved = new ImageLogClassData();
+            Assert.True(Utils.LoadData(ref saved, Defines.DATAFILENAME_FULLPATH));
+            Assert.Equal(2, saved.ChangeHistory.SendingIntervalChanges.Count);
+            Assert.Equal("earlier", saved.ChangeHistory.SendingIntervalChanges[0].User);
+
+            File.Delete(Defines.DATAFILENAME_FULLPATH);
+            typeof(FormLogSettings).GetField("manualSendResult", Private).SetValue(null, (int)Defines.ManaulSendingResult.SUCCESS);
+            form.ManualSend();
+            Assert.Equal((int)Defines.ManaulSendingResult.FAILED_ERROR, typeof(FormLogSettings).GetField("manualSendResult", Private).GetValue(null));
         }
 
         [Fact]
