@@ -64,11 +64,18 @@ namespace LogSettingsSmbFileSending
                         ITrigger existTrigger = scheduler.GetTrigger(triggerKey).GetAwaiter().GetResult();
                         // Only a trigger named "ScheduledTrigger" is rescheduled; the new trigger
                         // reuses that key, so RescheduleJob swaps the schedule without adding a
-                        // second job.
+                        // second job. The other groups of a monthly schedule are removed.
                         if (existTrigger.Key.Name.Equals("ScheduledTrigger"))
                         {
-                            isExistTrigger = true;
-                            scheduler.RescheduleJob(trigger.Key, trigger).GetAwaiter().GetResult();
+                            if (existTrigger.Key.Equals(trigger.Key))
+                            {
+                                isExistTrigger = true;
+                                scheduler.RescheduleJob(trigger.Key, trigger).GetAwaiter().GetResult();
+                            }
+                            else
+                            {
+                                scheduler.UnscheduleJob(existTrigger.Key).GetAwaiter().GetResult();
+                            }
                         }
                     }
 
@@ -84,6 +91,15 @@ namespace LogSettingsSmbFileSending
                 else
                 {
                     List<CronExpression> cronExpressionList = getCronExpressionList();
+
+                    // The earlier schedule's triggers are removed, so their keys can be used again.
+                    foreach (var triggerKey in triggers)
+                    {
+                        if (triggerKey.Name.Equals("ScheduledTrigger"))
+                        {
+                            scheduler.UnscheduleJob(triggerKey).GetAwaiter().GetResult();
+                        }
+                    }
 
                     // Each monthly cron gets its own group ("group1", "group2", ...) so triggers
                     // sharing the name "ScheduledTrigger" still have unique keys.
@@ -105,7 +121,7 @@ namespace LogSettingsSmbFileSending
             }
             catch (Exception ex)
             {
-                logger.Debug("ScheduledSending.Start() error: " + ex.StackTrace);
+                logger.Debug("ScheduledSending.Start() error: " + ex.ToString());
             }
         }
 

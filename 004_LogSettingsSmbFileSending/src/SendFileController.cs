@@ -255,8 +255,8 @@ namespace LogSettingsSmbFileSending
         }
 
         /// <summary>
-        /// Copies the change-history file to the share, then deletes it locally. The delete is
-        /// still attempted if the copy fails, so the local copy can be lost.
+        /// Copies the change-history file to the share, then deletes it locally. A file whose copy
+        /// failed is kept.
         /// </summary>
         private void DeleteEventLog(string uri, string eventlogfilename)
         {
@@ -276,6 +276,7 @@ namespace LogSettingsSmbFileSending
                         catch (Exception e)
                         {
                             logger.Debug("SendFileController.DeleteEventLog() copying file error : " + e.StackTrace);
+                            continue;
                         }
                         try
                         {
@@ -406,11 +407,12 @@ namespace LogSettingsSmbFileSending
                     //file send
                     //Copy Files
                     CopyFiles(serverSettings.NetworkUri);
-                    // When nothing is copied the method returns early: no history is written, no
-                    // Success event is recorded and the connection stays open.
+                    // When nothing is copied the method returns early: no history is written and no
+                    // Success event is recorded.
                     if (filesToBeDeleted.Count < 1)
                     {
                         logger.Debug("SendFileController.CopyFiles() empty files");
+                        CancelConnection(serverSettings.NetworkUri);
                         return SEND_EMPTY_FILES;
                     }
                     // Local logs are deleted only after every copy succeeded; a copy exception
@@ -499,23 +501,29 @@ namespace LogSettingsSmbFileSending
             ManagementClass management = new ManagementClass("Win32_Share");
             try
             {
-                foreach (ManagementObject shares in search.Get())
+                using (ManagementObjectCollection sharesFound = search.Get())
                 {
-                    string share = shares.GetPropertyValue("Name").ToString();
-
-                    if (folderName.Equals(share))
+                    foreach (ManagementObject shares in sharesFound)
                     {
-                        return true;
+                        string share = shares.GetPropertyValue("Name").ToString();
+
+                        if (folderName.Equals(share))
+                        {
+                            return true;
+                        }
                     }
                 }
-                // Also returns true when no share matches, so false only means the WMI query
-                // threw.
-                return true;
+                return false;
             }
             catch (Exception e)
             {
                 logger.Debug("SendFileController.CheckFolder() error: " + e.StackTrace);
                 return false;
+            }
+            finally
+            {
+                search.Dispose();
+                management.Dispose();
             }
         }
         
@@ -567,8 +575,12 @@ namespace LogSettingsSmbFileSending
                 int millisec1 = Environment.TickCount;
                 TimeSpan timeout = TimeSpan.FromMilliseconds(timeoutMilliseconds);
 
-                sc.Stop();
-                sc.WaitForStatus(ServiceControllerStatus.Stopped, timeout);
+                // A stopped service is only started.
+                if (sc.Status != ServiceControllerStatus.Stopped)
+                {
+                    sc.Stop();
+                    sc.WaitForStatus(ServiceControllerStatus.Stopped, timeout);
+                }
 
                 // Count the elapsed time
                 int millisec2 = Environment.TickCount;

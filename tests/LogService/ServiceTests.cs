@@ -28,6 +28,15 @@ namespace Tests.LogServiceHost
         }
 
         [Fact]
+        public void RestartStartsAStoppedLogService()
+        {
+            new global::LogSettingsSmbFileSending.SendFileController().RestartService(10000);
+            Assert.True(File.Exists("LogService.lock"));
+            Utils.StopService(Defines.SERVICENAME);
+            Assert.False(File.Exists("LogService.lock"));
+        }
+
+        [Fact]
         public void StartedLogServiceSchedulesTheSavedIntervalUntilStopped()
         {
             SendingInterval friday = new SendingInterval { IntervalModeIndex = 1, DayOfWeekIndex = 4, HourlyIndex = 10, MinutesIndex = 30 };

@@ -65,6 +65,14 @@ namespace Tests.LogSettingsSmbFileSending
                 TriggerKey key = Assert.Single(scheduler.GetTriggerKeys(GroupMatcher<TriggerKey>.AnyGroup()).GetAwaiter().GetResult());
                 ICronTrigger trigger = (ICronTrigger)scheduler.GetTrigger(key).GetAwaiter().GetResult();
                 Assert.Equal("0 45 4 * * ?", trigger.CronExpressionString);
+
+                // Monthly replaces the daily trigger with its three; daily again leaves one.
+                SaveInterval(new SendingInterval { IntervalModeIndex = 2, DateIndex = 30, HourlyIndex = 4, MinutesIndex = 45 });
+                new ScheduledSending().Start();
+                Assert.Equal(3, scheduler.GetTriggerKeys(GroupMatcher<TriggerKey>.AnyGroup()).GetAwaiter().GetResult().Count);
+                SaveInterval(new SendingInterval { IntervalModeIndex = 0, HourlyIndex = 4, MinutesIndex = 45 });
+                new ScheduledSending().Start();
+                Assert.Single(scheduler.GetTriggerKeys(GroupMatcher<TriggerKey>.AnyGroup()).GetAwaiter().GetResult());
             }
             finally
             {

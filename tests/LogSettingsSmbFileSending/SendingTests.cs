@@ -82,6 +82,12 @@ namespace Tests.LogSettingsSmbFileSending
             Assert.All(logs, log => Assert.True(File.Exists(Path.Combine(Defines.DIRECTORY_OUTPUT, log))));
             Assert.Empty(Directory.GetFiles(Share));
             Assert.Equal(StringResources.msg_sending_failed_error, History().History.Last());
+
+            // A history file that cannot be copied to the share stays.
+            File.WriteAllText(Path.Combine(Defines.DIRECTORY_OUTPUT, "EVENTLOG_1.xml"), "history");
+            typeof(SendFileController).GetMethod("DeleteEventLog", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+                .Invoke(new SendFileController(), new object[] { @"\\localhost\missing", "EVENTLOG_1.xml" });
+            Assert.True(File.Exists(Path.Combine(Defines.DIRECTORY_OUTPUT, "EVENTLOG_1.xml")));
         }
 
         [Fact]

@@ -73,6 +73,7 @@ namespace Tests.LogUtils
             Assert.Equal("logs", controller.GetShareName(@"c:\logs\share"));
             Assert.Null(controller.GetShareName(@"C:\Other"));
             Assert.True(controller.CheckFolder("logs"));
+            Assert.False(controller.CheckFolder("other"));
         }
     }
 }

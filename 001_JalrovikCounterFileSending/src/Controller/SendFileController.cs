@@ -185,8 +185,7 @@ namespace Jalrovik.CounterFileSending.Controller
 
         /// <summary>
         /// Copies the file named eventlogfilename from SOURCE_FOLDER to the share and then deletes
-        /// it; each step logs and continues on failure, so the delete runs even when the copy
-        /// failed.
+        /// it; each step logs on failure, and a file whose copy failed is kept.
         /// </summary>
         private void DeleteEventLog( string uri, string eventlogfilename)
         {
@@ -205,6 +204,7 @@ namespace Jalrovik.CounterFileSending.Controller
                         catch (Exception ex)
                         {
                             logger.Debug("SendFileController.DeleteEventLog() copying file error : " + ex.StackTrace);
+                            continue;
                         }
 
                         try
