@@ -59,10 +59,14 @@ namespace LogUtils
                 }
                 else
                 {
-                    dataList = null;
+                    dataList = new List<LogReport>();
                 }
             }
-            catch (Exception) { }
+            catch (Exception)
+            {
+                // A log that cannot be read fails the export rather than leaving it out.
+                throw;
+            }
 
             return dataList.OrderBy(x => x.SerialNumber).ToList();
         }
@@ -95,7 +99,7 @@ namespace LogUtils
                 List<LogReport> totalReports;
                 totalReports = new List<LogReport>(GetCurrentRecords(Defines.DIRECTORY_OUTPUT));  //Convert to generic list
 
-                IEnumerable<string> distinctDevices = totalReports.Select(x => x.SerialNumber).Distinct();
+                IEnumerable<string> distinctDevices = totalReports.Select(x => x.SerialNumber).Distinct(StringComparer.CurrentCultureIgnoreCase);
 
                 // Declared outside the device loop, so once it is raised to 55 it stays 55 for
                 // every device that follows.
@@ -133,9 +137,8 @@ namespace LogUtils
                     bool ismultiplePages = false;
                     foreach (LogReport report in totalReports)
                     {
-                        // Case-insensitive here, but Distinct above is case-sensitive. Serials
-                        // that differ only in case each get their own section, and each of those
-                        // sections lists the records of both.
+                        // Case-insensitive here as in Distinct above, so serials that differ only
+                        // in case share one section.
                         if (string.Equals(report.SerialNumber, device, StringComparison.CurrentCultureIgnoreCase))
                         {
                             if (pagecounter == 0)

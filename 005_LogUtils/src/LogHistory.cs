@@ -454,7 +454,7 @@ namespace LogUtils
                 && CompareServerInputs(ClassDataNew.ServerSettings, ClassDataOld.ServerSettings)
                 && ClassDataNew.LogMode.IsEnabled == 1
                 && ValidateInputs(ClassDataNew.ServerSettings))
-                ^
+                ||
                 (ClassDataOld.LogMode == null 
                 && ClassDataNew.LogMode.IsEnabled == 1
                 && ValidateInputs(ClassDataNew.ServerSettings)))
@@ -489,21 +489,20 @@ namespace LogUtils
             List<LogHistoryXML> ChangeHistory = new List<LogHistoryXML>();
 
             filename = "EVENTLOG_";
-            // Each part reads DateTime.Now separately, so a second boundary crossed between calls
-            // can mix the values.
-            filename += System.DateTime.Now.ToString("yyyy");
-            filename += System.DateTime.Now.ToString("MM");
-            filename += System.DateTime.Now.ToString("dd");
-            filename += System.DateTime.Now.ToString("HH");
-            filename += System.DateTime.Now.ToString("mm");
-            filename += System.DateTime.Now.ToString("ss") + ".xml";
+            // Every part comes from the same moment.
+            System.DateTime now = System.DateTime.Now;
+            filename += now.ToString("yyyy");
+            filename += now.ToString("MM");
+            filename += now.ToString("dd");
+            filename += now.ToString("HH");
+            filename += now.ToString("mm");
+            filename += now.ToString("ss") + ".xml";
 
             
             path = Environment.UserDomainName + "\\" + Environment.UserName;
 
-            // This reverses the in-memory lists themselves. After the call the object stays
-            // newest-first, and a later CheckEntryNumber then drops the newest entry instead of
-            // the oldest.
+            // The file lists the entries newest first; the in-memory lists are turned back to
+            // oldest first once the file is written.
             DateAndTime.Reverse();
             History.Reverse();
             Type.Reverse();
@@ -524,6 +523,10 @@ namespace LogUtils
                 }
                 ChangeHistory.Add(element2);
             }
+
+            DateAndTime.Reverse();
+            History.Reverse();
+            Type.Reverse();
 
             Utils.XMLSerializeToFile(ChangeHistory, Path.Combine(Defines.DIRECTORY_OUTPUT, filename));
             return filename;

@@ -192,7 +192,7 @@ namespace LogUtils
             try
             {
                 result = new List<DriverInfo>();
-                ManagementObjectSearcher searcher = new ManagementObjectSearcher(new SelectQuery("Win32_Printer"));
+                using (ManagementObjectSearcher searcher = new ManagementObjectSearcher(new SelectQuery("Win32_Printer")))
                 using (ManagementObjectCollection printers = searcher.Get())
                 {
                     foreach (ManagementObject printer in printers)
@@ -246,8 +246,8 @@ namespace LogUtils
             int count = 0;
             try
             {
-                ManagementObjectSearcher objDevs = new ManagementObjectSearcher("SELECT * FROM Win32_PrintJob");
-                ManagementObjectCollection printerJobCollection = objDevs.Get();
+                using (ManagementObjectSearcher objDevs = new ManagementObjectSearcher("SELECT * FROM Win32_PrintJob"))
+                using (ManagementObjectCollection printerJobCollection = objDevs.Get())
                 foreach (ManagementObject printerJob in printerJobCollection)
                 {
                     string JobId = printerJob.Properties["JobId"].Value.ToString();
@@ -269,7 +269,6 @@ namespace LogUtils
                         }
                     }
                 }
-                printerJobCollection.Dispose();
             }
             catch (Exception)
             {
@@ -295,10 +294,8 @@ namespace LogUtils
                 // included.
                 long folderSize = directory.EnumerateFiles().Sum(file => file.Length);
 
-                // Sizes are in decimal megabytes, so 10 gives 10,000,000 bytes. The product is
-                // computed as an int before it is widened to long, and 2000 gives 2,000,000,000,
-                // which still fits.
-                long limit = SizeLimitMB * 1000000;
+                // Sizes are in decimal megabytes, so 10 gives 10,000,000 bytes, computed as a long.
+                long limit = SizeLimitMB * 1000000L;
                 // The warning is raised when the total reaches the limit, not only when it exceeds
                 // it. Any error during the check is ignored.
                 if (folderSize >= limit) { Utils.LaunchWarningApp(); }

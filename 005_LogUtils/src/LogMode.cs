@@ -31,7 +31,7 @@ namespace LogUtils
         {
             try
             {
-                ManagementObjectSearcher searcher = new ManagementObjectSearcher(new SelectQuery("Win32_Printer"));
+                using (ManagementObjectSearcher searcher = new ManagementObjectSearcher(new SelectQuery("Win32_Printer")))
                 using (ManagementObjectCollection printers = searcher.Get())
                 {
                     foreach (ManagementObject printer in printers)

@@ -139,7 +139,7 @@ namespace Utils
 
         /// <summary>
         /// AddMemoryFont reads from an unmanaged pointer, so the resource bytes are first copied
-        /// into CoTaskMem memory.
+        /// into CoTaskMem memory, which is freed with the collection when the form is disposed.
         /// </summary>
         private void SilentInstallFont()
         {
@@ -150,6 +150,7 @@ namespace Utils
             IntPtr data = Marshal.AllocCoTaskMem(fontLength);
             Marshal.Copy(fontdata, 0, data, fontLength);
              pfc.AddMemoryFont(data, fontLength);
+            Disposed += (o, e) => { pfc.Dispose(); Marshal.FreeCoTaskMem(data); };
         }
 
         private void ScaleFont(Label lab)

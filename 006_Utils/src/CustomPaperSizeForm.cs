@@ -32,7 +32,8 @@ namespace Utils
         {
             Log = new LoggerService(typeof(CustomPaperSizeForm));
             InitializeComponent();
-            if (System.Threading.Thread.CurrentThread.CurrentUICulture.EnglishName == "Arabic" || System.Threading.Thread.CurrentThread.CurrentUICulture.EnglishName == "Hebrew")
+            // Any Arabic or Hebrew culture, with or without a region.
+            if (System.Threading.Thread.CurrentThread.CurrentUICulture.TwoLetterISOLanguageName == "ar" || System.Threading.Thread.CurrentThread.CurrentUICulture.TwoLetterISOLanguageName == "he")
             {
                 this.RightToLeft = RightToLeft.Yes;
                 this.RightToLeftLayout = true;

@@ -75,6 +75,7 @@ namespace Tests.LogUtils
             Assert.True(Utils.XMLDeserializeFromFile(out written, Path.Combine(Defines.DIRECTORY_OUTPUT, fileName)));
             Assert.False(string.IsNullOrEmpty(written[0].username));
             Assert.Equal(new[] { "third", "second", "first" }, new[] { written[1].History, written[2].History, written[3].History });
+            Assert.Equal(new[] { "first", "second", "third" }, history.History);
         }
     }
 }

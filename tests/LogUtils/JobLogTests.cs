@@ -63,6 +63,10 @@ namespace Tests.LogUtils
             Assert.Contains("Device Serial Number", text);
             Assert.Contains("SN100", text);
             Assert.Contains("SN200-spool.emf", text);
+
+            // A log that cannot be read fails the export.
+            File.WriteAllText(Path.Combine(Defines.DIRECTORY_OUTPUT, "SN300_PR_1.csv"), "SerialNumber,DeviceType,Hostname,UserName,LogType,StoreTime,FileName,PageNumber\nSN300,A,H,u,0,1,f.emf,1\nSN300,A,H,u,0,2,g.emf,two\n");
+            Assert.False(JobLogs.ExportJobLogsToPDF(pdf));
         }
 
         [Fact]

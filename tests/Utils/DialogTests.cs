@@ -93,6 +93,21 @@ namespace Tests.UtilsDialogs
         }
 
         [Fact]
+        public void ARegionalArabicUiCultureLaysThePaperDialogOutRightToLeft()
+        {
+            CultureInfo before = Thread.CurrentThread.CurrentUICulture;
+            try
+            {
+                Thread.CurrentThread.CurrentUICulture = new CultureInfo("ar-SA");
+                Assert.Equal(RightToLeft.Yes, new CustomPaperSizeForm().RightToLeft);
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentUICulture = before;
+            }
+        }
+
+        [Fact]
         public void AThreeWordTitleIsSetSmaller()
         {
             CultureInfo before = Thread.CurrentThread.CurrentUICulture;
