@@ -132,7 +132,7 @@ namespace Jalrovik.Device.Controller.DeviceController
                     }
                 }
 
-                string groupName = nodeList[i].Attributes?.GetNamedItem("name")?.Value ?? string.Empty;
+                string groupName = nodeList[i].Attributes.GetNamedItem("name").Value ?? string.Empty;
                 if (_modelGroups.ContainsKey(groupName))
                 {
                     _modelGroups[groupName] = newModelGroup;
