@@ -4,8 +4,8 @@
 # data), runs it in the working folder that holds them and the Windows-named folders
 # (LOGSETTINGS_WORK, default ./work), and under Xvfb when there is no display.
 here="$(cd "$(dirname "$0")" && pwd)"
-exe="$here/003_LogSettings/bin/Debug/net48/LogSettings.exe"
-[ -f "$exe" ] || dotnet build "$here/003_LogSettings/LogSettings.csproj" -v q || exit 1
+exe="$here/LogSettings/bin/Debug/net48/LogSettings.exe"
+[ -f "$exe" ] || dotnet build "$here/LogSettings/LogSettings.csproj" -v q || exit 1
 work="${LOGSETTINGS_WORK:-$here/work}"
 "$here/stubs/host.sh" "$work" && cd "$work" || exit 1
 run=(mono "$exe" "$@")
