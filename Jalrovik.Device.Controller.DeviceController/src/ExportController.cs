@@ -104,11 +104,8 @@ namespace Jalrovik.Device.Controller.DeviceController
 			// Reads the current Windows account name; the value is not used further in this
 			// method.
 			string user = WindowsIdentity.GetCurrent().Name;
-			using (SaveFileDialog saveFileDialog = new SaveFileDialog())
+			using (SaveFileDialog sfd = new SaveFileDialog())
 			{
-				string deviceName = ApplicationData.DeviceName;
-				// The dialog shown is the one of the using block, disposed when the method returns.
-				SaveFileDialog sfd = saveFileDialog;
 				sfd.Filter = resmgr.GetString("csv_file_filter") + "|*.csv";
 				sfd.DefaultExt = ".csv";
 				sfd.Title = resmgr.GetString("export_to_file");

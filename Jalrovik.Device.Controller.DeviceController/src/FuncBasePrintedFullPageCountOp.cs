@@ -118,7 +118,7 @@ namespace Jalrovik.Device.Controller.DeviceController
                 SnmpData snmpData = null;
                 foreach (string value in Counter_PRT)
                 {
-                    string counter = "1.3.6.1.4.1.1347.42.2.2.1.1.3." + value.ToString();
+                    string counter = "1.3.6.1.4.1.1347.42.2.2.1.1.3." + value;
 
                     snmpData = snmpAdaptor.SendGet(target, counter);                    
                     sum += int.Parse(snmpData.ToValue(0).ToString());
@@ -172,7 +172,7 @@ namespace Jalrovik.Device.Controller.DeviceController
 
             foreach (string value in Counter_PRT)
             {
-                string counter = "1.3.6.1.4.1.1347.42.2.2.1.1.3." + value.ToString();
+                string counter = "1.3.6.1.4.1.1347.42.2.2.1.1.3." + value;
                 outerCounter.Add(counter);
             }
 

@@ -95,7 +95,7 @@ namespace Jalrovik.Device.Controller.DeviceController
                         // earlier request being taken as the answer.
                         if (mailSlotController.DeviceResponseValue.Count > 0 && mailSlotController.clientToolMailSlotResponseStr.Contains(oid))
                         {
-                            String responseStr = mailSlotController.DeviceResponseValue[0].Trim().ToString();
+                            String responseStr = mailSlotController.DeviceResponseValue[0].Trim();
 
                             if (ApplicationData.IsFAXSupported)
                             {
@@ -181,7 +181,7 @@ namespace Jalrovik.Device.Controller.DeviceController
                     logger.Info("GetFunctionCounters_Printer_MS() Method >> End Thread");
                     if (mailSlotController.DeviceResponseValue.Count > 0 && mailSlotController.clientToolMailSlotResponseStr.Contains(oid))
                     {
-                        String responseStr = mailSlotController.DeviceResponseValue[0].Trim().ToString();
+                        String responseStr = mailSlotController.DeviceResponseValue[0].Trim();
                         // int.Parse throws on a non-numeric reply. The catch below then drops the
                         // sum entry, so the list may end without a total.
                         sumCounter = sumCounter + int.Parse(responseStr);

@@ -168,8 +168,6 @@ namespace Jalrovik.Device.Controller.DeviceController
         /// </summary>
         private string RetrieveValue(string strSource, string strStart, string strEnd)
         {
-            strSource.ToString().TrimEnd('\r', '\n');
-
             if (strSource.Contains(strStart) && strSource.Contains(strEnd))
             {
                 int Start, End;
@@ -286,8 +284,8 @@ namespace Jalrovik.Device.Controller.DeviceController
                     else
                     {
                         int startIndex = str.IndexOf("CODE=") + "CODE=".Length;
-                        int discrepancy = str.IndexOf("\r\nDISPLAY");
-                        returnVal = str.Substring(startIndex, discrepancy - startIndex);
+                        int endIndex = str.IndexOf("\r\nDISPLAY");
+                        returnVal = str.Substring(startIndex, endIndex - startIndex);
                     }
                 }
                 else

@@ -30,9 +30,9 @@ namespace Jalrovik.Device.Controller.DeviceController
         {
             string strStatus;
 
-            sbyte detectedErrorState = (sbyte)-1,
-                    deviceStatus = (sbyte)-1,
-                    printerStatus = (sbyte)-1;
+            sbyte detectedErrorState = -1,
+                    deviceStatus = -1,
+                    printerStatus = -1;
             // With no stored target, one is built from parameters on every call. The same pattern
             // repeats in each query method below.
             SnmpTarget target = (_target != null) ?

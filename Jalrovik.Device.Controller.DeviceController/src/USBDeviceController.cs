@@ -144,9 +144,9 @@ namespace Jalrovik.Device.Controller.DeviceController
                 mailSlotController.ClearDeviceResponse();
             }
 
-            string init = GetStatusString(deviceStatus);
+            string statusText = GetStatusString(deviceStatus);
             logger.Info("USBDeviceController.GetDeviceStatus() Method END");
-            return init;
+            return statusText;
         }
 
         /// <summary>
@@ -402,24 +402,23 @@ namespace Jalrovik.Device.Controller.DeviceController
 
             int scanOtherCount = scanCounterOp.GetScannedOtherCounter(mailSlotController);
             int scanCopyCount = scanCounterOp.GetScannedCopierCounter(mailSlotController);
-            int ScanFaxCount = 0;
-            // The total sums all scan sources; fax is added only when supported, despite the
-            // variable name.
-            int totalFaxScan = scanOtherCount + scanCopyCount;
+            int scanFaxCount = 0;
+            // The total sums all scan sources; fax is added only when supported.
+            int totalScan = scanOtherCount + scanCopyCount;
 
             if (Jalrovik.CoreServices.Common.ApplicationData.IsFAXSupported)
             {
-                ScanFaxCount = scanCounterOp.GetScannedFaxCounter(mailSlotController);
-                totalFaxScan = totalFaxScan + ScanFaxCount;
+                scanFaxCount = scanCounterOp.GetScannedFaxCounter(mailSlotController);
+                totalScan = totalScan + scanFaxCount;
             }
 
             scanCounters.Add(Convert.ToString(scanCopyCount));
             if (Jalrovik.CoreServices.Common.ApplicationData.IsFAXSupported)
             {
-                scanCounters.Add(ScanFaxCount.ToString());
+                scanCounters.Add(scanFaxCount.ToString());
             }
             scanCounters.Add(Convert.ToString(scanOtherCount));
-            scanCounters.Add(Convert.ToString(totalFaxScan));
+            scanCounters.Add(Convert.ToString(totalScan));
 
             return scanCounters;
         }

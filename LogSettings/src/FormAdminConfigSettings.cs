@@ -208,7 +208,7 @@ namespace LogSettings
 
                     if (cImageLogClassData != cImageLogClassDataOld)
                     {
-                        lh.EventLogRecord(cImageLogClassData, cImageLogClassDataOld, 0);
+                        lh.EventLogRecord(cImageLogClassData, cImageLogClassDataOld, (int)LogHistory.EventType.UploadConfig);
                     }
 
                     Utils.SaveData(lh, Defines.CHANGEHISTORY_FULLPATH, true);

@@ -34,11 +34,11 @@ namespace LogSettings
 
             LogHistory names = new LogHistory();
             string text = names.DetermineSendingInterval(interval.IntervalModeIndex);
-            if (interval.IntervalModeIndex == 1)
+            if (interval.IntervalModeIndex == (int)eIntervalMode.EveryWeek)
             {
                 text += " " + names.DetermineDays(interval.DayOfWeekIndex);
             }
-            else if (interval.IntervalModeIndex == 2)
+            else if (interval.IntervalModeIndex == (int)eIntervalMode.EveryMonth)
             {
                 // DateIndex is zero-based, so index 0 is day 1.
                 text += " " + (interval.DateIndex + 1);

@@ -545,7 +545,7 @@ namespace LogSettings
 
                     if (cImageLogClassData != cImageLogClassDataOld)
                     {
-                        LogHist.EventLogRecord(cImageLogClassData, cImageLogClassDataOld, 0);
+                        LogHist.EventLogRecord(cImageLogClassData, cImageLogClassDataOld, (int)LogHistory.EventType.UploadConfig);
                     }
                     // The sending interval history of the saved data goes on after the upload.
                     cImageLogClassData.ChangeHistory = cImageLogClassDataOld.ChangeHistory ?? cImageLogClassData.ChangeHistory;

@@ -208,18 +208,17 @@ namespace LogSettingsSmbFileSending
 
             // These are the 30-day months; they only need a last-day trigger when the chosen day
             // is 31.
-            string monthOhterFeb = (Month.APR.ToString() + "," + Month.JUN.ToString() + "," + Month.SEP.ToString() + "," + Month.NOV.ToString());
+            string monthsOtherThanFeb = (Month.APR.ToString() + "," + Month.JUN.ToString() + "," + Month.SEP.ToString() + "," + Month.NOV.ToString());
 
             List<CronExpression> cronExpressionList = new List<CronExpression>() { };
 
             //                     ss mm hh 일 월 요일
-            string initialCron = string.Format("{0} {1} {2} ", sec, minute, hour, 0, 0, 0);
+            string initialCron = string.Format("{0} {1} {2} ", sec, minute, hour);
             // Placeholders stand for the day-of-month, month and day-of-week fields; day-of-week
             // is always "?" because day-of-month is set.
             string afterCron = "{0} {1} {2}";
 
-            string date1ToMaxCron = null;
-            date1ToMaxCron = initialCron + string.Format(afterCron, date, "*", "?");
+            string date1ToMaxCron = initialCron + string.Format(afterCron, date, "*", "?");
 
             cronExpressionList.Add(new CronExpression(date1ToMaxCron));
 
@@ -228,11 +227,11 @@ namespace LogSettingsSmbFileSending
             // triggers, which land on the same day.
             if (date > 28) 
             {
-                string cron = initialCron + getFebruarLastDayDateString(afterCron);
+                string cron = initialCron + getFebruaryLastDayDateString(afterCron);
                 cronExpressionList.Add(new CronExpression(cron));
                 if (date == 31)
                 {
-                    string lastCron = initialCron + string.Format(afterCron, "L", monthOhterFeb, "?");
+                    string lastCron = initialCron + string.Format(afterCron, "L", monthsOtherThanFeb, "?");
                     cronExpressionList.Add(new CronExpression(lastCron));
                 }
             }
@@ -240,9 +239,9 @@ namespace LogSettingsSmbFileSending
             return cronExpressionList;
         }
 
-        private string getFebruarLastDayDateString(string initialCron)
+        private string getFebruaryLastDayDateString(string afterCron)
         {
-            return string.Format(initialCron, "L", Month.FEB, "?");
+            return string.Format(afterCron, "L", Month.FEB, "?");
         }
     }
 }

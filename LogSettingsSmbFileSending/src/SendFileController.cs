@@ -11,7 +11,7 @@ using LogUtils;
 
 namespace LogSettingsSmbFileSending
 {
-    internal interface ISendFIleController
+    internal interface ISendFileController
     {
         bool TestConnection(string uri, string username, string password);
         bool CancelConnection(string uri);
@@ -32,7 +32,7 @@ namespace LogSettingsSmbFileSending
         ServiceStopped = 5
     }
 
-    public class SendFileController : ISendFIleController
+    public class SendFileController : ISendFileController
     {
         /// <summary>
         /// NETRESOURCE.dwType value that marks the resource as a disk share.
@@ -155,9 +155,7 @@ namespace LogSettingsSmbFileSending
         /// <returns>connection에 성공하면 true, 그렇지 않으면 false 반환</returns>
         private static Boolean ConnectToShare(string uri, string username, string password)
         {
-            NETRESOURCE NetResource;
-
-            NetResource = new NETRESOURCE();
+            NETRESOURCE NetResource = new NETRESOURCE();
             NetResource.dwType = RESOURCETYPE_DISK;
             NetResource.lpRemoteName = uri; // NetResource 구조체 연결에 대한 디스크 리소스 설정 및 대상 네트워크 경로 지정 
 
@@ -182,7 +180,7 @@ namespace LogSettingsSmbFileSending
             logger.Debug("SendFileController.DisconnectFromShare() method called");
 
             // Network Path 연결 취소 시도
-            if (WNetCancelConnection2(uri, 0x00000001, 0) == NO_ERROR)
+            if (WNetCancelConnection2(uri, CONNECT_UPDATE_PROFILE, 0) == NO_ERROR)
             {
                 // 연결 취소에 성공하면 true 반환
                 return true;
@@ -206,7 +204,7 @@ namespace LogSettingsSmbFileSending
 
             // Only files directly in the folder are taken; subfolders are not searched.
             string[] fileEntries = Directory.GetFiles(SOURCE_FOLDER);
-            totalFile = (int)fileEntries.Length;
+            totalFile = fileEntries.Length;
 
             // fileEntics가 0이면 비어있어서 넘어간다.
             if (fileEntries.Length != 0)
@@ -244,9 +242,9 @@ namespace LogSettingsSmbFileSending
                 {
                     foreach (var item in filesToBeDeleted)
                     {
-                        if (item.Equals(fileName.ToString()))
+                        if (item.Equals(fileName))
                         {
-                            File.Delete(fileName.ToString());
+                            File.Delete(fileName);
                             break;
                         }
                     }
@@ -364,13 +362,11 @@ namespace LogSettingsSmbFileSending
             filesToBeDeleted.Clear();
             totalFile = 0;
             logger.Debug("SendFileController.ManualSending() method called");
-            int ret;
             try
             {
                 // The result codes are 0 for success, 1 when no matching files were found and 2
                 // for a connection failure or exception.
-                ret = CopyFiles((int)eTypeManualScheduled.Manual);
-                return ret;
+                return CopyFiles((int)eTypeManualScheduled.Manual);
             }
             catch (Exception ex)
             {
@@ -466,7 +462,7 @@ namespace LogSettingsSmbFileSending
             logger.Debug("SendFileController.ScheduledSending() method called");
             // The result is not used; failures are visible only through the event record and the
             // log.
-            int ret = CopyFiles((int)eTypeManualScheduled.Scheduled);
+            CopyFiles((int)eTypeManualScheduled.Scheduled);
         }
         
         /// <summary>
@@ -547,7 +543,7 @@ namespace LogSettingsSmbFileSending
                 {
                     // Case-insensitive path comparison. A share with a null Path throws here, the
                     // catch returns null, and the search stops.
-                    if (oItem.Properties["Path"].Value.ToString().ToUpper() == sFolderPath.ToString().ToUpper())
+                    if (oItem.Properties["Path"].Value.ToString().ToUpper() == sFolderPath.ToUpper())
                     {
                         return (string)oItem.Properties["Name"].Value;
                     }

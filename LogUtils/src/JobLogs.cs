@@ -96,15 +96,14 @@ namespace LogUtils
         {
             try
             {
-                List<LogReport> totalReports;
-                totalReports = new List<LogReport>(GetCurrentRecords(Defines.DIRECTORY_OUTPUT));  //Convert to generic list
+                List<LogReport> totalReports = GetCurrentRecords(Defines.DIRECTORY_OUTPUT);
 
                 IEnumerable<string> distinctDevices = totalReports.Select(x => x.SerialNumber).Distinct(StringComparer.CurrentCultureIgnoreCase);
 
                 // Declared outside the device loop, so once it is raised to 55 it stays 55 for
                 // every device that follows.
-                int pageDeviderIndex = 51;
-                int pagePerPages = 55;
+                int pageDividerIndex = 51;
+                int rowsPerPage = 55;
                 PdfDocument document = new PdfDocument();
                 foreach (string device in distinctDevices)
                 {
@@ -187,12 +186,12 @@ namespace LogUtils
                                 // The first page breaks at row 51 because of the header. Each
                                 // later page starts at row 0, and after reaching row 55 the break
                                 // point switches to 55 rows.
-                                if ((rowcounter == pagePerPages) && ismultiplePages)
+                                if ((rowcounter == rowsPerPage) && ismultiplePages)
                                 {
-                                    pageDeviderIndex = pagePerPages;
+                                    pageDividerIndex = rowsPerPage;
                                     ismultiplePages = false;
                                 }
-                                if (rowcounter == pageDeviderIndex)
+                                if (rowcounter == pageDividerIndex)
                                 {
                                     PdfPage newpage = document.AddPage();
                                     newpage.Height = 842;  //同Size.A4.Height
@@ -208,7 +207,7 @@ namespace LogUtils
                                 graph.DrawRectangle(pen, x + columnWidth3 * 2, y + rowHeight * rowcounter, columnWidth3 * 2, rowHeight);
                                 graph.DrawString(report.FileName, font, brush, new XRect(x + (textPadding) + columnWidth3 * 2, y + rowHeight * rowcounter, columnWidth3 * 2, rowHeight), format);
                                 graph.DrawRectangle(pen, x + columnWidth3 * 4, y + rowHeight * rowcounter, columnWidth3, rowHeight);
-                                graph.DrawString(report.PageNumber.ToString(), font, brush, new XRect(x + +(textPadding) + columnWidth3 * 4, y + rowHeight * rowcounter, columnWidth3, rowHeight), format);
+                                graph.DrawString(report.PageNumber.ToString(), font, brush, new XRect(x + (textPadding) + columnWidth3 * 4, y + rowHeight * rowcounter, columnWidth3, rowHeight), format);
                                 rowcounter++;
                             }
                             pagecounter++;

@@ -95,13 +95,13 @@ namespace LogUtils
 
             switch (interval)
             {
-                case 0:
+                case (int)eIntervalMode.OneCycle:
                     compile = LogUtils.Resources.StringResources.sending_interval_daily;
                     break;
-                case 1:
+                case (int)eIntervalMode.EveryWeek:
                     compile = LogUtils.Resources.StringResources.sending_interval_weekly;
                     break;
-                case 2:
+                case (int)eIntervalMode.EveryMonth:
                     compile = LogUtils.Resources.StringResources.sending_interval_monthly;
                     break;
                 default:
@@ -204,11 +204,11 @@ namespace LogUtils
         }
 
         /// <summary>
-        /// The name says "Equal" but the result is inverted: it returns true when any of the five
-        /// fields differs. It also returns false when either argument is null, so a missing old
-        /// interval goes to the separate null branch in CompareCurrentPrevious.
+        /// Returns true when any of the five fields differs. It returns false when either argument
+        /// is null, so a missing old interval goes to the separate null branch in
+        /// CompareCurrentPrevious.
         /// </summary>
-        public bool isSendingIntervalEqual(SendingInterval sendingintervalnew, SendingInterval sendingintervalold)
+        public bool isSendingIntervalChanged(SendingInterval sendingintervalnew, SendingInterval sendingintervalold)
         {
             bool output = false;
 
@@ -237,8 +237,8 @@ namespace LogUtils
         public void EventLogRecord(int EventLogType, int sent, int total)
         {
             CheckEntryNumber();
-            // Only type 4 is recorded; any other value changes nothing except the trim.
-            if (EventLogType == 4) // ConfigSending
+            // Only LogsSent is recorded; any other value changes nothing except the trim.
+            if (EventLogType == (int)EventType.LogsSent)
             {
                 CheckEntryNumber();
                 DateAndTime.Add(System.DateTime.Now.ToString());
@@ -254,9 +254,9 @@ namespace LogUtils
         public void EventLogRecord(ImageLogClassData ClassDataNew, ImageLogClassData ClassDataOld, int EventLogType)
         {
             CheckEntryNumber();
-            // Only type 0 is recorded. After the upload entry, the per-setting change entries are
-            // added right behind it.
-            if (EventLogType == 0) // UploadConfig
+            // Only UploadConfig is recorded. After the upload entry, the per-setting change entries
+            // are added right behind it.
+            if (EventLogType == (int)EventType.UploadConfig)
             {
                 CheckEntryNumber();
                 DateAndTime.Add(System.DateTime.Now.ToString());
@@ -344,7 +344,7 @@ namespace LogUtils
             CheckEntryNumber();
             // Check if there's an update to the time settings
             // Current setting is different from old setting or if there's no old settings
-            if (isSendingIntervalEqual(ClassDataNew.SendingInterval, ClassDataOld.SendingInterval)
+            if (isSendingIntervalChanged(ClassDataNew.SendingInterval, ClassDataOld.SendingInterval)
                 && ClassDataNew.LogMode.IsEnabled == 1)
             {
                 DateAndTime.Add(System.DateTime.Now.ToString());
@@ -364,14 +364,14 @@ namespace LogUtils
 
                 switch (ClassDataNew.SendingInterval.IntervalModeIndex)
                 {
-                    case 1:
+                    case (int)eIntervalMode.EveryWeek:
                         compile += "\r\n" + LogUtils.Resources.StringResources.label_sending_day + DetermineDays(ClassDataNew.SendingInterval.DayOfWeekIndex);
                         break;
-                    case 2:
+                    case (int)eIntervalMode.EveryMonth:
                         // DateIndex is zero-based, so index 0 is shown as day 1.
                         compile += "\r\n" + LogUtils.Resources.StringResources.label_sending_date + (ClassDataNew.SendingInterval.DateIndex + 1).ToString();
                         break;
-                    case 0:
+                    case (int)eIntervalMode.OneCycle:
                     default:
                         break;
                 }
@@ -388,13 +388,13 @@ namespace LogUtils
                 }
                 switch (ClassDataOld.SendingInterval.IntervalModeIndex)
                 {
-                    case 1:
+                    case (int)eIntervalMode.EveryWeek:
                         compile += "\r\n" + LogUtils.Resources.StringResources.label_sending_day + DetermineDays(ClassDataOld.SendingInterval.DayOfWeekIndex);
                         break;
-                    case 2:
+                    case (int)eIntervalMode.EveryMonth:
                         compile += "\r\n" + LogUtils.Resources.StringResources.label_sending_date + (ClassDataOld.SendingInterval.DateIndex + 1).ToString();
                         break;
-                    case 0:
+                    case (int)eIntervalMode.OneCycle:
                     default:
                         break;
                 }
@@ -418,13 +418,13 @@ namespace LogUtils
 
                 switch (ClassDataNew.SendingInterval.IntervalModeIndex)
                 {
-                    case 1:
+                    case (int)eIntervalMode.EveryWeek:
                         compile += "\r\n" + LogUtils.Resources.StringResources.label_sending_day + DetermineDays(ClassDataNew.SendingInterval.DayOfWeekIndex);
                         break;
-                    case 2:
+                    case (int)eIntervalMode.EveryMonth:
                         compile += "\r\n" + LogUtils.Resources.StringResources.label_sending_date + (ClassDataNew.SendingInterval.DateIndex + 1).ToString();
                         break;
-                    case 0:
+                    case (int)eIntervalMode.OneCycle:
                     default:
                         break;
                 }
@@ -485,7 +485,7 @@ namespace LogUtils
         public string CreateChangeHistoryXML()
         {
             string filename = "";
-            string path = "";
+            string domainUser = "";
             List<LogHistoryXML> ChangeHistory = new List<LogHistoryXML>();
 
             filename = "EVENTLOG_";
@@ -499,7 +499,7 @@ namespace LogUtils
             filename += now.ToString("ss") + ".xml";
 
             
-            path = Environment.UserDomainName + "\\" + Environment.UserName;
+            domainUser = Environment.UserDomainName + "\\" + Environment.UserName;
 
             // The file lists the entries newest first; the in-memory lists are turned back to
             // oldest first once the file is written.
@@ -509,7 +509,7 @@ namespace LogUtils
 
             LogHistoryXML element = new LogHistoryXML();
             {
-                element.username = path;
+                element.username = domainUser;
             }
             ChangeHistory.Add(element);
 

@@ -60,7 +60,7 @@ namespace LogUtils
                 if (JobLogFormat == 0)
                 {
                     this.LogReportFilename = System.IO.Path.Combine(Defines.DIRECTORY_OUTPUT, this.GetLogReportFilenameString());
-                    if (Utils.XMLSerializeToFile(report, LogReportFilename)) { success = true; } else { success = false; }
+                    success = Utils.XMLSerializeToFile(report, LogReportFilename);
                 }
 
                 // 1 = CSV
@@ -174,7 +174,6 @@ namespace LogUtils
                 int leftOutdigits = result.Length - 6;
                 string remainingDigits = result.Substring(leftOutdigits);
 
-                result = string.Empty;
                 result = remainingDigits;
             }
 
@@ -191,7 +190,6 @@ namespace LogUtils
             List<DriverInfo> result = new List<DriverInfo>();
             try
             {
-                result = new List<DriverInfo>();
                 using (ManagementObjectSearcher searcher = new ManagementObjectSearcher(new SelectQuery("Win32_Printer")))
                 using (ManagementObjectCollection printers = searcher.Get())
                 {
@@ -228,14 +226,13 @@ namespace LogUtils
             {
                 // Any failure returns null rather than a partial list, so callers must check for
                 // null.
-                result = null;
                 return null;
             }
             return result;
         }
 
         /// <summary>
-        /// Retrieves the PriteJob Information
+        /// Retrieves the PrintJob Information
         /// </summary>
         /// <param name="SupportedModels"></param>
         /// <param name="jobID"></param>

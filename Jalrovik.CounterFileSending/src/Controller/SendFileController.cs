@@ -34,7 +34,7 @@ namespace Jalrovik.CounterFileSending.Controller
     }
 
 
-    internal interface ISendFIleController
+    internal interface ISendFileController
     {
         bool TestConnection(string uri, string username, string password);
         bool CancelConnection(string uri);
@@ -42,7 +42,7 @@ namespace Jalrovik.CounterFileSending.Controller
         string GetShareName(string uri);
     }
 
-    public class SendFileController : ISendFIleController
+    public class SendFileController : ISendFileController
     {
         internal static log4net.ILog logger = LogManager.GetLogger("cntrMntr.log");
         private static string networkUri;
@@ -625,7 +625,7 @@ namespace Jalrovik.CounterFileSending.Controller
                 {
                     // Path matching ignores case; a share with a null Path throws here and the
                     // catch returns null.
-                    if (obj.Properties["Path"].Value.ToString().ToUpper() == sFolderPath.ToString().ToUpper())
+                    if (obj.Properties["Path"].Value.ToString().ToUpper() == sFolderPath.ToUpper())
                     {
                         return (string)obj.Properties["Name"].Value;
                     }

@@ -15,7 +15,7 @@ namespace Jalrovik.CounterFileSending.Scheduler
         CounterMonitorSettingsData classData = new CounterMonitorSettingsData();
         GeneralSettingsSchedulingValue generalSetting = new GeneralSettingsSchedulingValue();
 
-        private static int intervalMode = 0;
+        private static int intervalMode = (int)SendingInterval.Daily;
 
         private int hour, minute, weekday, date, second;
 
@@ -45,14 +45,14 @@ namespace Jalrovik.CounterFileSending.Scheduler
 
                 ITrigger trigger = GetTrigger();
 
-                if (intervalMode != 2)
+                if (intervalMode != (int)SendingInterval.Monthly)
                 {
                     UnschedleCurrentJobs(sched);
 
                     IJobDetail job = JobBuilder.Create<ScheduledJob>()
                         .Build();
                     sched.ScheduleJob(job, trigger).GetAwaiter().GetResult();
-                    if (intervalMode == 0)
+                    if (intervalMode == (int)SendingInterval.Daily)
                     {
                         logger.Debug("Schedule: Daily");
                     }
@@ -128,7 +128,7 @@ namespace Jalrovik.CounterFileSending.Scheduler
 
             switch (intervalMode)
             {
-                case 0:
+                case (int)SendingInterval.Daily:
                     cronSched = "0 " + minute.ToString() + " " + hour.ToString() + " * * ?";
                     return TriggerBuilder.Create()
                         .WithCronSchedule(cronSched)
@@ -136,13 +136,13 @@ namespace Jalrovik.CounterFileSending.Scheduler
                         .StartNow()
                         .Build();
 
-                case 1:
+                case (int)SendingInterval.Weekly:
                     return TriggerBuilder.Create()
                         .WithIdentity("ScheduledTrigger", "group1")
-                        .WithSchedule(CronScheduleBuilder.WeeklyOnDayAndHourAndMinute(((DayOfWeek)weekday), hour, minute))
+                        .WithSchedule(CronScheduleBuilder.WeeklyOnDayAndHourAndMinute((DayOfWeek)weekday, hour, minute))
                         .Build();
 
-                case 2:
+                case (int)SendingInterval.Monthly:
                     cronSched = "0 " + minute.ToString() + " " + hour.ToString() + " " + date.ToString() + " * ?";
                     return TriggerBuilder.Create()
                         .WithCronSchedule(cronSched)
@@ -167,16 +167,15 @@ namespace Jalrovik.CounterFileSending.Scheduler
             string lastDateMonth = Month.APR.ToString() + "," + Month.JUN.ToString() + "," + Month.SEP.ToString() + "," + Month.NOV.ToString();
             List<CronExpression> cronExpressionList = new List<CronExpression>();
 
-            string initSeconds = string.Format("{0} {1} {2} ", second, minute, hour, 0, 0, 0);
+            string initSeconds = string.Format("{0} {1} {2} ", second, minute, hour);
             string dateString = "{0} {1} {2}";
-            string newCron = null;
 
-            newCron = initSeconds + string.Format(dateString, date, "*", "?");
+            string newCron = initSeconds + string.Format(dateString, date, "*", "?");
             cronExpressionList.Add(new CronExpression(newCron));
 
             if (date > 28)
             {
-                var febCron = initSeconds + getFebruarLastDayDateString(dateString);
+                var febCron = initSeconds + getFebruaryLastDayDateString(dateString);
                 cronExpressionList.Add(new CronExpression(febCron));
 
                 if (date == 31)
@@ -188,9 +187,9 @@ namespace Jalrovik.CounterFileSending.Scheduler
             return cronExpressionList;
         }
 
-        private string getFebruarLastDayDateString(string initialCron)
+        private string getFebruaryLastDayDateString(string dateString)
         {
-            return string.Format(initialCron, "L", Month.FEB, "?");
+            return string.Format(dateString, "L", Month.FEB, "?");
         }
     }
 }
