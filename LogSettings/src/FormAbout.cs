@@ -56,7 +56,7 @@ namespace LogSettings
                 lbl_logsettings.Location = new Point(lbl_logsettings.Bounds.X, lbl_logsettings.Bounds.Y + 15);
             }
             else if ((CultureInfo.CurrentCulture.ThreeLetterISOLanguageName == "nob") ||
-                    (CultureInfo.CurrentCulture.ThreeLetterISOLanguageName == "nno") |
+                    (CultureInfo.CurrentCulture.ThreeLetterISOLanguageName == "nno") ||
                     (CultureInfo.CurrentCulture.ThreeLetterISOLanguageName == "swe"))
             {
                 lbl_logsettings.Font = new Font(lbl_logsettings.Font.FontFamily, 21, lbl_logsettings.Font.Style);

@@ -118,7 +118,7 @@ namespace LogSettings
         /// </summary>
         private List<string> GetSupportedModelsFromAppConfig()
         {
-            List<string> arrayList = new List<string>();
+            List<string> trimmedModels = new List<string>();
             try
             {
                 // Entries are split on ';' and trimmed. Empty entries are kept, so " A; B ;" gives
@@ -128,17 +128,16 @@ namespace LogSettings
 
                 foreach (string s in supportedModel)
                 {
-                    arrayList.Add(s.Trim(charsToTrim));
+                    trimmedModels.Add(s.Trim(charsToTrim));
                 }
             }
             catch (Exception)
             {
                 // A missing app setting key returns null, so Split throws and the caller gets null
                 // instead of a list.
-                arrayList = null;
                 return null;
             }
-            return arrayList;
+            return trimmedModels;
         }
         private void FormAdminConfigSettings_KeyDown(object sender, KeyEventArgs e)
         {
@@ -292,35 +291,31 @@ namespace LogSettings
         /// </summary>
         private void AppDataStore()
         {
-            ImageLogClassData data = new ImageLogClassData();
             cImageLogClassData.ChangeHistory.SendingIntervalChanges = cImageLogClassData.ChangeHistory.SendingIntervalChanges ?? new List<SendingIntervalChanges>();
-            // data refers to the same object as cImageLogClassData, not a copy, so changes made
-            // through data also change the field.
-            data = cImageLogClassData;
             // A deep clone keeps the recorded entry unchanged if the live settings are edited
             // later.
-            cSendingIntervalChanges.NewSettings = data.SendingInterval.DeepClone();
+            cSendingIntervalChanges.NewSettings = cImageLogClassData.SendingInterval.DeepClone();
             // Local time, as 24-hour time followed by month/day/year.
             cSendingIntervalChanges.ModificationTime = System.DateTime.Now.ToString("HH:mm MM/dd/yyyy");
             cSendingIntervalChanges.User = cImageLogClassData.User.UserDN;
-            if (data.ChangeHistory.SendingIntervalChanges.Count > Defines.MAX_HISTORY)
+            if (cImageLogClassData.ChangeHistory.SendingIntervalChanges.Count > Defines.MAX_HISTORY)
             {
-                data.ChangeHistory.SendingIntervalChanges.RemoveAt(0);
+                cImageLogClassData.ChangeHistory.SendingIntervalChanges.RemoveAt(0);
             }
-            data.ChangeHistory.SendingIntervalChanges.Add(cSendingIntervalChanges);
+            cImageLogClassData.ChangeHistory.SendingIntervalChanges.Add(cSendingIntervalChanges);
             
 
             #region KeepPrintedDocuments event
             // IsEnabled 0 becomes false; any other value becomes true.
-            data.LogMode.KeepPrintedDocuments(Convert.ToBoolean(data.LogMode.IsEnabled), data.SupportedModels);
+            cImageLogClassData.LogMode.KeepPrintedDocuments(Convert.ToBoolean(cImageLogClassData.LogMode.IsEnabled), cImageLogClassData.SupportedModels);
             #endregion
 
             #region create data file
-            Utils.SaveData(data, Defines.DATAFILENAME_FULLPATH, true);
+            Utils.SaveData(cImageLogClassData, Defines.DATAFILENAME_FULLPATH, true);
             #endregion
 
             // Only a value of exactly 1 starts the service. Any other value stops it.
-            if (data.LogMode.IsEnabled == 1)
+            if (cImageLogClassData.LogMode.IsEnabled == 1)
             {
                 // Checking that the service exists first means a machine without the service skips
                 // this step.
@@ -336,7 +331,6 @@ namespace LogSettings
                     Utils.StopService(Defines.SERVICENAME);
                 }
             }
-            data = null;
         }
     }
 }

@@ -19,7 +19,7 @@ namespace LogSettings
 
         private readonly BackgroundWorker LoginBW = new BackgroundWorker();
 
-        #region constructer
+        #region constructor
         public FormLDAPSettings(ImageLogClassData ClassData)
         {
             InitializeComponent();
@@ -61,8 +61,7 @@ namespace LogSettings
             var worker = sender as BackgroundWorker;
             var clonedUser = User.DeepClone();
             clonedUser.Hostname = textbox_Hostname.Text;
-            string value = numericUD_port.Value.ToString();
-            clonedUser.Port = value;
+            clonedUser.Port = numericUD_port.Value.ToString();
             clonedUser.UserDN = textbox_Userdn.Text;
             clonedUser.Password = textbox_Password.Text;
             clonedUser.Searchbase = textbox_Searchbase.Text;
@@ -84,8 +83,6 @@ namespace LogSettings
                 e.Cancel = true;
                 return;
             }
-
-            clonedUser = null;
         }
 
 
@@ -131,7 +128,7 @@ namespace LogSettings
                     Show();
                 };
                 Hide();
-                DialogResult dr = formLogSettingsAdmin.ShowDialog();
+                formLogSettingsAdmin.ShowDialog();
             }
             else
             {
@@ -151,7 +148,7 @@ namespace LogSettings
         }
         #endregion
 
-        #region GUI Controll
+        #region GUI Control
         private void lbl_VersionString_Click(object sender, EventArgs e)
         {
             FormAbout aboutDlg = new FormAbout
@@ -166,8 +163,7 @@ namespace LogSettings
         {
             var clonedUser = User.DeepClone();
             clonedUser.Hostname = textbox_Hostname.Text;
-            string value = numericUD_port.Value.ToString();
-            clonedUser.Port = value;
+            clonedUser.Port = numericUD_port.Value.ToString();
             clonedUser.UserDN = textbox_Userdn.Text;
             clonedUser.Password = textbox_Password.Text;
             clonedUser.Searchbase = textbox_Searchbase.Text;
@@ -205,7 +201,6 @@ namespace LogSettings
                 // AcceptButton.
                 DialogResult = DialogResult.None;
             }
-            clonedUser = null;
         }
 
         private void btn_cancel_Click(object sender, EventArgs e)

@@ -45,12 +45,6 @@ namespace LogSettings
 
             ExtentionMethods.Extentions.GetAppVersion(this.label_VersionString);
             cImageLogClassData = ClassData;
-            cImageLogClassData.LogMode = ClassData.LogMode;
-            cImageLogClassData.SendingInterval = ClassData.SendingInterval;
-            cImageLogClassData.ServerSettings = ClassData.ServerSettings;
-            cImageLogClassData.User = ClassData.User;
-            cImageLogClassData.SupportedModels = ClassData.SupportedModels;
-            cImageLogClassData.ChangeHistory = ClassData.ChangeHistory;
 
             // Update constraints
             isInitComplete = true;
@@ -79,14 +73,14 @@ namespace LogSettings
                 ExtentionMethods.Extentions.GetAppVersion(this.label_VersionString);
 
                 // Check Output Directories
-                DirectoryInfo cDi1 = Directory.CreateDirectory(Defines.DIRECTORY_OUTPUT);
+                DirectoryInfo outputDirectory = Directory.CreateDirectory(Defines.DIRECTORY_OUTPUT);
                 // This replaces all other attributes with Hidden. CreateDirectory returns the
                 // existing directory when it is already there.
-                cDi1.Attributes = FileAttributes.Hidden;
-                DirectoryInfo cDi2 = Directory.CreateDirectory(Defines.DIRECTORY_APPDATA);
-                cDi2.Attributes = FileAttributes.Hidden;
-                DirectoryInfo cDi3 = Directory.CreateDirectory(Defines.DIRECTORY_SCANOUTPUT);
-                cDi3.Attributes = FileAttributes.Hidden;
+                outputDirectory.Attributes = FileAttributes.Hidden;
+                DirectoryInfo appDataDirectory = Directory.CreateDirectory(Defines.DIRECTORY_APPDATA);
+                appDataDirectory.Attributes = FileAttributes.Hidden;
+                DirectoryInfo scanOutputDirectory = Directory.CreateDirectory(Defines.DIRECTORY_SCANOUTPUT);
+                scanOutputDirectory.Attributes = FileAttributes.Hidden;
 
                 // Check that the data file exist and load temporary log data
                 if (!Utils.LoadData(ref cImageLogClassData, Defines.DATAFILENAME_FULLPATH))
@@ -144,37 +138,33 @@ namespace LogSettings
             Utils.SaveData(LogHist, Defines.CHANGEHISTORY_FULLPATH);
 
             // 2. Save Task Scheduler
-            ImageLogClassData cImageLogClassData_Out = new  ImageLogClassData();
 
             // The earlier entries are kept; the oldest goes once the list passes MAX_HISTORY.
             cImageLogClassData.ChangeHistory.SendingIntervalChanges = cImageLogClassData.ChangeHistory.SendingIntervalChanges ?? new List<SendingIntervalChanges>();
-            // This copies the reference, not the object, so every change made through _Out is also
-            // made to cImageLogClassData.
-            cImageLogClassData_Out = cImageLogClassData;
 
             // This is a deep clone for the same reason: the history entry must keep this snapshot
             // even if the live settings change afterwards.
-            cSendingIntervalChanges.NewSettings = cImageLogClassData_Out.SendingInterval.DeepClone<SendingInterval>();
+            cSendingIntervalChanges.NewSettings = cImageLogClassData.SendingInterval.DeepClone<SendingInterval>();
             // This is a 24-hour time followed by month/day/year, as text.
             cSendingIntervalChanges.ModificationTime = DateTime.Now.ToString("HH:mm MM/dd/yyyy");
             cSendingIntervalChanges.User = cImageLogClassData.User.UserDN;
 
-            if (cImageLogClassData_Out.ChangeHistory.SendingIntervalChanges.Count > Defines.MAX_HISTORY)
+            if (cImageLogClassData.ChangeHistory.SendingIntervalChanges.Count > Defines.MAX_HISTORY)
             {
                 // Remove first item if bigger than the maximum
-                cImageLogClassData_Out.ChangeHistory.SendingIntervalChanges.RemoveAt(0);
+                cImageLogClassData.ChangeHistory.SendingIntervalChanges.RemoveAt(0);
             }
 
             // Add new Entry
-            cImageLogClassData_Out.ChangeHistory.SendingIntervalChanges.Add(cSendingIntervalChanges);
+            cImageLogClassData.ChangeHistory.SendingIntervalChanges.Add(cSendingIntervalChanges);
             // Convert.ToBoolean maps any nonzero IsEnabled value to true and 0 to false.
-            cImageLogClassData_Out.LogMode.KeepPrintedDocuments(Convert.ToBoolean(cImageLogClassData_Out.LogMode.IsEnabled), cImageLogClassData_Out.SupportedModels);
-            Utils.SaveData(cImageLogClassData_Out, Defines.DATAFILENAME_FULLPATH);
+            cImageLogClassData.LogMode.KeepPrintedDocuments(Convert.ToBoolean(cImageLogClassData.LogMode.IsEnabled), cImageLogClassData.SupportedModels);
+            Utils.SaveData(cImageLogClassData, Defines.DATAFILENAME_FULLPATH);
 
             /* end Save Task Scheduler*/
 
             // Enable/Disable service
-            if (cImageLogClassData_Out.LogMode.IsEnabled == 1)
+            if (cImageLogClassData.LogMode.IsEnabled == 1)
             {
                 if (Utils.ServiceExists(Defines.SERVICENAME))
                 {
@@ -195,7 +185,6 @@ namespace LogSettings
             // handler runs.
             c.RestartService(5000);
 
-            cImageLogClassData_Out = null;
             DisposeObjects();
             Environment.Exit(0);
         }
@@ -223,7 +212,6 @@ namespace LogSettings
             catch (Exception ex)
             {
                 // Callers get null rather than an empty list when App.config cannot be read.
-                res = null;
                 return null;
             }
             return res;
@@ -250,7 +238,7 @@ namespace LogSettings
             // closes, whatever the result.
             dlg.FormClosing += delegate { this.Show(); };
 
-            DialogResult res = dlg.ShowDialog();
+            dlg.ShowDialog();
             // The LDAP dialog gets the same data object, so the controls are refreshed after it
             // closes to reflect anything it changed.
             UpdateConstraints();
@@ -377,7 +365,7 @@ namespace LogSettings
         {
             // Interval index 1 is the only mode that uses a day of the week, and index 2 the only
             // one that uses a date. Index 0 and no selection (-1) use neither.
-            if (comboBox_SendingInterval.SelectedIndex == -1 || comboBox_SendingInterval.SelectedIndex == 0 || comboBox_SendingInterval.SelectedIndex == 2)
+            if (comboBox_SendingInterval.SelectedIndex == -1 || comboBox_SendingInterval.SelectedIndex == (int)eIntervalMode.OneCycle || comboBox_SendingInterval.SelectedIndex == (int)eIntervalMode.EveryMonth)
             {
                 comboBox_SendingDay.Enabled = false;
                 label_SendingDay.Enabled = false;
@@ -389,7 +377,7 @@ namespace LogSettings
                 cImageLogClassData.SendingInterval.DayOfWeekIndex = 0;
             }
 
-            if (comboBox_SendingInterval.SelectedIndex == 1)
+            if (comboBox_SendingInterval.SelectedIndex == (int)eIntervalMode.EveryWeek)
             {
                 comboBox_SendingDay.Enabled = true;
                 label_SendingDay.Enabled = true;
@@ -401,7 +389,7 @@ namespace LogSettings
 
         private void UpdateSendingDate()
         {
-            if (comboBox_SendingInterval.SelectedIndex == -1 || comboBox_SendingInterval.SelectedIndex == 0 || comboBox_SendingInterval.SelectedIndex == 1)
+            if (comboBox_SendingInterval.SelectedIndex == -1 || comboBox_SendingInterval.SelectedIndex == (int)eIntervalMode.OneCycle || comboBox_SendingInterval.SelectedIndex == (int)eIntervalMode.EveryWeek)
             {
                 comboBox_SendingDate.Enabled = false;
                 label_SendingDate.Enabled = false;
@@ -412,7 +400,7 @@ namespace LogSettings
                 cImageLogClassData.SendingInterval.DateIndex = 0;
             }
 
-            if (comboBox_SendingInterval.SelectedIndex == 2)
+            if (comboBox_SendingInterval.SelectedIndex == (int)eIntervalMode.EveryMonth)
             {
                 comboBox_SendingDate.Enabled = true;
                 label_SendingDate.Enabled = true;
@@ -453,7 +441,7 @@ namespace LogSettings
 
                 // With logging off, the schedule falls back to interval 0, hour index 10 and
                 // minute index 0. Turning logging back on then shows these indexes.
-                cImageLogClassData.SendingInterval.IntervalModeIndex = 0;
+                cImageLogClassData.SendingInterval.IntervalModeIndex = (int)eIntervalMode.OneCycle;
                 cImageLogClassData.SendingInterval.HourlyIndex = 10;
                 cImageLogClassData.SendingInterval.MinutesIndex = 0;
             }
@@ -518,11 +506,10 @@ namespace LogSettings
             // settings unchanged.
             if (sPassFileName.Contains(".config"))
             {
-                ImageLogClassData cImageLogClassData_tmp = new ImageLogClassData();
                 // This keeps a reference to the object in use before the import. If LoadData
                 // assigns a new object through ref, _tmp still holds the previous settings, so the
                 // old IsEnabled value can be compared below.
-                cImageLogClassData_tmp = cImageLogClassData;
+                ImageLogClassData cImageLogClassData_tmp = cImageLogClassData;
 
 
 
@@ -595,7 +582,6 @@ namespace LogSettings
                     SendFileController controller = new SendFileController();
                     // The service is restarted after the save so it reads the imported schedule.
                     controller.RestartService(5000);
-                    cImageLogClassData_tmp = null;
                 }
 
             }
@@ -692,30 +678,28 @@ namespace LogSettings
 
 
             // 2. Save Task Scheduler
-            ImageLogClassData cImageLogClassData_Out = new ImageLogClassData();
 
             cImageLogClassData.ChangeHistory.SendingIntervalChanges = cImageLogClassData.ChangeHistory.SendingIntervalChanges ?? new List<SendingIntervalChanges>();
-            cImageLogClassData_Out = cImageLogClassData;
 
-            cSendingIntervalChanges.NewSettings = cImageLogClassData_Out.SendingInterval.DeepClone<SendingInterval>();
+            cSendingIntervalChanges.NewSettings = cImageLogClassData.SendingInterval.DeepClone<SendingInterval>();
             cSendingIntervalChanges.ModificationTime = DateTime.Now.ToString("HH:mm MM/dd/yyyy");
             cSendingIntervalChanges.User = cImageLogClassData.User.UserDN;
 
-            if (cImageLogClassData_Out.ChangeHistory.SendingIntervalChanges.Count > Defines.MAX_HISTORY)
+            if (cImageLogClassData.ChangeHistory.SendingIntervalChanges.Count > Defines.MAX_HISTORY)
             {
                 // Remove first item if bigger than the maximum
-                cImageLogClassData_Out.ChangeHistory.SendingIntervalChanges.RemoveAt(0);
+                cImageLogClassData.ChangeHistory.SendingIntervalChanges.RemoveAt(0);
             }
 
             // Add new Entry
-            cImageLogClassData_Out.ChangeHistory.SendingIntervalChanges.Add(cSendingIntervalChanges);
-            cImageLogClassData_Out.LogMode.KeepPrintedDocuments(Convert.ToBoolean(cImageLogClassData_Out.LogMode.IsEnabled), cImageLogClassData_Out.SupportedModels);
-            Utils.SaveData(cImageLogClassData_Out, Defines.DATAFILENAME_FULLPATH);
+            cImageLogClassData.ChangeHistory.SendingIntervalChanges.Add(cSendingIntervalChanges);
+            cImageLogClassData.LogMode.KeepPrintedDocuments(Convert.ToBoolean(cImageLogClassData.LogMode.IsEnabled), cImageLogClassData.SupportedModels);
+            Utils.SaveData(cImageLogClassData, Defines.DATAFILENAME_FULLPATH);
 
             /* end Save Task Scheduler*/
 
             // Enable/Disable service
-            if (cImageLogClassData_Out.LogMode.IsEnabled == 1)
+            if (cImageLogClassData.LogMode.IsEnabled == 1)
             {
                 if (Utils.ServiceExists(Defines.SERVICENAME))
                 {
@@ -729,8 +713,6 @@ namespace LogSettings
                     Utils.StopService(Defines.SERVICENAME);
                 }
             }
-
-            cImageLogClassData_Out = null;
 
         }
 

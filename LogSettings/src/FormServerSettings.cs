@@ -58,7 +58,6 @@ namespace LogSettings
             // Cleared before the worker starts so that the completion handler treats this run as a
             // save.
             isTestButton = false;
-            LogSettingsSmbFileSending.SendFileController sendFileController = new LogSettingsSmbFileSending.SendFileController();
 
             bool isInputs = ValidateInputs();
 
@@ -325,7 +324,6 @@ namespace LogSettings
 
         private void btnBrowse_Click(object sender, EventArgs e)
         {
-            var controller = new LogSettingsSmbFileSending.SendFileController();
             bool convert = false;
 
             try
@@ -340,7 +338,6 @@ namespace LogSettings
                     string networkPath = "";
                     if (folderBrowserDialog.ShowDialog() == DialogResult.OK)
                     {
-                        folderBrowserDialog.SelectedPath.ToString();
                         folderPath = folderBrowserDialog.SelectedPath;
                         // Everything after the server is kept as the folder, e.g. \\srv\share\sub
                         // gives "share\sub".

@@ -52,16 +52,10 @@ namespace LogSettings
             Dictionary<string, string[]> param = processArgs(argstr);
             #endregion
 
-            if (argstr.Length > 0)
-            {
-                _ = argstr[0];
-            }
-
             ChangeUICulture(param);
             // Copies the culture chosen by ChangeUICulture into the UI culture, so StringResources
             // are looked up in that language.
             Thread.CurrentThread.CurrentUICulture = Thread.CurrentThread.CurrentCulture;
-            Thread.CurrentThread.CurrentCulture = Thread.CurrentThread.CurrentCulture;
 
             // Checked after the culture change so the message appears in the chosen language.
             if (!IsDotNetFrameworkInstalled())
