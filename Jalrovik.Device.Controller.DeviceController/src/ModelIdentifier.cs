@@ -65,7 +65,7 @@ namespace Jalrovik.Device.Controller.DeviceController
         public const string Sirius_MFP_1_5_3in1 = "Sirius_MFP_1_5_3in1";
     }
 
-    #region ModelHander
+    #region ModelHandler
     /// <summary>
     /// Model handler is a Singleton class that allows only one instance of ModelHandler to exist
     /// </summary>
@@ -228,7 +228,7 @@ namespace Jalrovik.Device.Controller.DeviceController
                 {
                     if (model.Equals(modelName))
                     {
-                        return entry.Key.ToString();
+                        return entry.Key;
                     }
                 }
             }
@@ -249,7 +249,7 @@ namespace Jalrovik.Device.Controller.DeviceController
                     // group wins.
                     if(deviceName.Contains(model))
                     {
-                        return entry.Key.ToString();
+                        return entry.Key;
                     }
                 }
             }

@@ -104,8 +104,7 @@ namespace Utils
             Panel pnl = new Panel();
 
             pnl.Dock = DockStyle.Fill;
-            var imgTemp = Properties.Resources.about_data_masking;
-            pnl.BackgroundImage = (Bitmap)Properties.Resources.about_data_masking;
+            pnl.BackgroundImage = Properties.Resources.about_data_masking;
             pnl.BackgroundImageLayout = ImageLayout.Stretch;
 
             pnl.Controls.Add(dataMaskingLabel);
@@ -155,7 +154,7 @@ namespace Utils
 
         private void ScaleFont(Label lab)
         {
-            SizeF extent = (SizeF)TextRenderer.MeasureText(lab.Text, lab.Font);
+            SizeF extent = TextRenderer.MeasureText(lab.Text, lab.Font);
             float hRatio = lab.Height / extent.Height;
             float wRatio = lab.Width / extent.Width;
             float ratio = (hRatio < wRatio) ? hRatio : wRatio;
@@ -200,7 +199,7 @@ namespace Utils
                 string fontLoc = AppDomain.CurrentDomain.BaseDirectory + @"\Resources\NotoSans-Bold.ttf";
                 ExecuteCommand(string.Format("copy /Y \"{0}\" \"%WINDIR%\\Fonts\" ", fontLoc));
                 FileInfo finfo = new FileInfo(fontLoc);
-                ExecuteCommand($"reg add \"HKEY_LOCAL_MACHINE\\SOFTWARE\\Microsoft\\Windows NT\\CurrentVersion\\Fonts\" /v \"{"Noto Sans Bold"}\" /t REG_SZ /d {finfo.Name} /f");
+                ExecuteCommand($"reg add \"HKEY_LOCAL_MACHINE\\SOFTWARE\\Microsoft\\Windows NT\\CurrentVersion\\Fonts\" /v \"Noto Sans Bold\" /t REG_SZ /d {finfo.Name} /f");
             }
             catch (Exception ex)
             {
@@ -210,9 +209,7 @@ namespace Utils
 
         public static void ExecuteCommand(string command)
         {
-            ProcessStartInfo processInfo;
-
-            processInfo = new ProcessStartInfo("cmd.exe");
+            ProcessStartInfo processInfo = new ProcessStartInfo("cmd.exe");
             processInfo.Verb = "runas";
             processInfo.Arguments = string.Format("/c {0}", command);
             processInfo.WindowStyle = ProcessWindowStyle.Hidden;

@@ -158,8 +158,7 @@ namespace Jalrovik.CounterFileSending.Controller
 
         public static bool LogEventRecord(LogEvent logEvent)
         {
-            LogHistory history = new LogHistory();
-            history = DataController.GetEntries();
+            LogHistory history = DataController.GetEntries();
             try
             {
                 if (history == null)
@@ -191,8 +190,7 @@ namespace Jalrovik.CounterFileSending.Controller
 
         public static LogHistory GetEntries()
         {
-            List<LogEvent> logs = new List<LogEvent>();
-            LogHistory history = new LogHistory();
+            LogHistory history;
             
             if (DataController.LoadData<LogHistory>(out history, FinalDefinition.APP_DATA + FinalDefinition.COUNTERMONITOR_LOGEVENTSHISTORYDATA))
             {                
@@ -220,7 +218,7 @@ namespace Jalrovik.CounterFileSending.Controller
         public static string GenerateEventLogFile()
         {
             string exportedPath = "";
-            LogHistory history = new LogHistory();
+            LogHistory history;
 
             if (DataController.LoadData<LogHistory>(out history, FinalDefinition.APP_DATA + FinalDefinition.COUNTERMONITOR_LOGEVENTSHISTORYDATA))
             {
