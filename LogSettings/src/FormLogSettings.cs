@@ -548,10 +548,10 @@ namespace LogSettings
                         if (cImageLogClassData_tmp.LogMode.IsEnabled == 1)
                         {
                             UpdateConstraints();
-                            using (var dlg2 = new ProgressDlg(ManualSend))
+                            using (var progressDlg = new ProgressDlg(ManualSend))
                             {
-                                dlg2.updateCaption(Resources.StringResources.msg_sending);
-                                dlg2.ShowDialog(this);
+                                progressDlg.updateCaption(Resources.StringResources.msg_sending);
+                                progressDlg.ShowDialog(this);
                             }
                         }
 
@@ -594,13 +594,13 @@ namespace LogSettings
             // message is shown straight away.
             if (JobLogs.GetRecordsCount() != 0)
             {
-                SaveFileDialog saveFileDialog1 = new SaveFileDialog();
-                saveFileDialog1.Filter = "PDF files (*.pdf)|*.pdf";
-                saveFileDialog1.DefaultExt = "pdf";
-                saveFileDialog1.AddExtension = true;
-                if (saveFileDialog1.ShowDialog() == DialogResult.OK)
+                SaveFileDialog saveFileDialog = new SaveFileDialog();
+                saveFileDialog.Filter = "PDF files (*.pdf)|*.pdf";
+                saveFileDialog.DefaultExt = "pdf";
+                saveFileDialog.AddExtension = true;
+                if (saveFileDialog.ShowDialog() == DialogResult.OK)
                 {
-                    if (JobLogs.ExportJobLogsToPDF(saveFileDialog1.FileName))
+                    if (JobLogs.ExportJobLogsToPDF(saveFileDialog.FileName))
                     {
 
                         // Right-to-left UI cultures need RtlReading and RightAlign so the message

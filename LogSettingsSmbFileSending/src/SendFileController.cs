@@ -568,7 +568,7 @@ namespace LogSettingsSmbFileSending
 
             try
             {
-                int millisec1 = Environment.TickCount;
+                int stopStartTicks = Environment.TickCount;
                 TimeSpan timeout = TimeSpan.FromMilliseconds(timeoutMilliseconds);
 
                 // A stopped service is only started.
@@ -579,11 +579,11 @@ namespace LogSettingsSmbFileSending
                 }
 
                 // Count the elapsed time
-                int millisec2 = Environment.TickCount;
+                int stopEndTicks = Environment.TickCount;
                 // The start wait gets what is left of the timeout. Example: a 10000 ms timeout
                 // with a 3000 ms stop leaves 7000 ms. If the stop took longer than the timeout the
                 // span is negative, which throws and is silently swallowed.
-                timeout = TimeSpan.FromMilliseconds(timeoutMilliseconds - (millisec2 - millisec1));
+                timeout = TimeSpan.FromMilliseconds(timeoutMilliseconds - (stopEndTicks - stopStartTicks));
 
                 sc.Start();
                 sc.WaitForStatus(ServiceControllerStatus.Running, timeout);

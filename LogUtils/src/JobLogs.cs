@@ -80,9 +80,9 @@ namespace LogUtils
                 if (Directory.Exists(Defines.DIRECTORY_OUTPUT)) //Read CSV file from directory
                 {
                     DirectoryInfo directoryInfo = new DirectoryInfo(Defines.DIRECTORY_OUTPUT);
-                    var files1 = directoryInfo.EnumerateFiles().Where(x => x.Extension.Equals(".csv", StringComparison.CurrentCultureIgnoreCase));
-                    var files2 = directoryInfo.EnumerateFiles().Where(x => x.Extension.Equals(".xml", StringComparison.CurrentCultureIgnoreCase));
-                    rowcnt = files1.Count() + files2.Count();
+                    var csvFiles = directoryInfo.EnumerateFiles().Where(x => x.Extension.Equals(".csv", StringComparison.CurrentCultureIgnoreCase));
+                    var xmlFiles = directoryInfo.EnumerateFiles().Where(x => x.Extension.Equals(".xml", StringComparison.CurrentCultureIgnoreCase));
+                    rowcnt = csvFiles.Count() + xmlFiles.Count();
                 }
             }
             catch (Exception) { return 0; }
@@ -126,9 +126,9 @@ namespace LogUtils
                     int y = 30;
 
                     int columnWidth = 100;
-                    int columnWidth2 = 150;
+                    int valueColumnWidth = 150;
                     // 150 * 3 / 5 = 90, and the table spans 5 * 90 = 450 points wide.
-                    int columnWidth3 = columnWidth2 * 3 / 5;
+                    int tableColumnWidth = valueColumnWidth * 3 / 5;
                     int rowHeight = 15;
                     int textPadding = 2;
                     int rowcounter = 0;
@@ -144,38 +144,38 @@ namespace LogUtils
                             {
                                 graph.DrawRectangle(pen, x, y, columnWidth, rowHeight);  //左上
                                 graph.DrawString("Device Serial Number", font, brush, new XRect(x + (textPadding), y, columnWidth, rowHeight), format);
-                                graph.DrawRectangle(pen, x + columnWidth, y, columnWidth2, rowHeight); //右上
-                                graph.DrawString($"{device}", font, brush, new XRect(x + (textPadding) + columnWidth, y, columnWidth, rowHeight), format);
+                                graph.DrawRectangle(pen, x + columnWidth, y, valueColumnWidth, rowHeight); //右上
+                                graph.DrawString(device, font, brush, new XRect(x + (textPadding) + columnWidth, y, columnWidth, rowHeight), format);
 
                                 graph.DrawRectangle(pen, x, y + rowHeight, columnWidth, rowHeight);  //左下
                                 graph.DrawString("Model Name", font, brush, new XRect(x + (textPadding), y + rowHeight, columnWidth, rowHeight), format);
-                                graph.DrawRectangle(pen, x + columnWidth, y + rowHeight, columnWidth2, rowHeight); //右下
+                                graph.DrawRectangle(pen, x + columnWidth, y + rowHeight, valueColumnWidth, rowHeight); //右下
                                 graph.DrawString(report.DeviceType, font, brush, new XRect(x + (textPadding) + columnWidth, y + rowHeight, columnWidth, rowHeight), format);
 
                                 graph.DrawRectangle(pen, x, y + rowHeight * 2, columnWidth, rowHeight);  //左下
                                 graph.DrawString("Host Name", font, brush, new XRect(x + (textPadding), y + rowHeight * 2, columnWidth, rowHeight), format);
-                                graph.DrawRectangle(pen, x + columnWidth, y + rowHeight * 2, columnWidth2, rowHeight); //右下
+                                graph.DrawRectangle(pen, x + columnWidth, y + rowHeight * 2, valueColumnWidth, rowHeight); //右下
                                 graph.DrawString(report.Hostname, font, brush, new XRect(x + (textPadding) + columnWidth, y + rowHeight * 2, columnWidth, rowHeight), format);
 
                                 format.Alignment = XStringAlignment.Center;
-                                graph.DrawRectangle(pen, x, y + rowHeight * 4, columnWidth3, rowHeight);
-                                graph.DrawString("Job Type", font, brush, new XRect(x + (textPadding), y + rowHeight * 4, columnWidth3, rowHeight), format);
-                                graph.DrawRectangle(pen, x + columnWidth3, y + rowHeight * 4, columnWidth3, rowHeight);
-                                graph.DrawString("Store Time", font, brush, new XRect(x + (textPadding) + columnWidth3, y + rowHeight * 4, columnWidth3, rowHeight), format);
-                                graph.DrawRectangle(pen, x + columnWidth3 * 2, y + rowHeight * 4, columnWidth3 * 2, rowHeight);
-                                graph.DrawString("Filename", font, brush, new XRect(x + (textPadding) + columnWidth3 * 2, y + rowHeight * 4, columnWidth3 * 2, rowHeight), format);
-                                graph.DrawRectangle(pen, x + columnWidth3 * 4, y + rowHeight * 4, columnWidth3, rowHeight);
-                                graph.DrawString("Page Number", font, brush, new XRect(x + (textPadding) + columnWidth3 * 4, y + rowHeight * 4, columnWidth3, rowHeight), format);
+                                graph.DrawRectangle(pen, x, y + rowHeight * 4, tableColumnWidth, rowHeight);
+                                graph.DrawString("Job Type", font, brush, new XRect(x + (textPadding), y + rowHeight * 4, tableColumnWidth, rowHeight), format);
+                                graph.DrawRectangle(pen, x + tableColumnWidth, y + rowHeight * 4, tableColumnWidth, rowHeight);
+                                graph.DrawString("Store Time", font, brush, new XRect(x + (textPadding) + tableColumnWidth, y + rowHeight * 4, tableColumnWidth, rowHeight), format);
+                                graph.DrawRectangle(pen, x + tableColumnWidth * 2, y + rowHeight * 4, tableColumnWidth * 2, rowHeight);
+                                graph.DrawString("Filename", font, brush, new XRect(x + (textPadding) + tableColumnWidth * 2, y + rowHeight * 4, tableColumnWidth * 2, rowHeight), format);
+                                graph.DrawRectangle(pen, x + tableColumnWidth * 4, y + rowHeight * 4, tableColumnWidth, rowHeight);
+                                graph.DrawString("Page Number", font, brush, new XRect(x + (textPadding) + tableColumnWidth * 4, y + rowHeight * 4, tableColumnWidth, rowHeight), format);
 
                                 format.Alignment = XStringAlignment.Near;
-                                graph.DrawRectangle(pen, x, y + rowHeight * 5, columnWidth3, rowHeight);
-                                graph.DrawString(report.LogType, font, brush, new XRect(x + (textPadding), y + rowHeight * 5, columnWidth3, rowHeight), format);
-                                graph.DrawRectangle(pen, x + columnWidth3, y + rowHeight * 5, columnWidth3, rowHeight);
-                                graph.DrawString(report.StoreTime, font, brush, new XRect(x + (textPadding) + columnWidth3, y + rowHeight * 5, columnWidth3, rowHeight), format);
-                                graph.DrawRectangle(pen, x + columnWidth3 * 2, y + rowHeight * 5, columnWidth3 * 2, rowHeight);
-                                graph.DrawString(report.FileName, font, brush, new XRect(x + (textPadding) + columnWidth3 * 2, y + rowHeight * 5, columnWidth3 * 2, rowHeight), format);
-                                graph.DrawRectangle(pen, x + columnWidth3 * 4, y + rowHeight * 5, columnWidth3, rowHeight);
-                                graph.DrawString(report.PageNumber.ToString(), font, brush, new XRect(x + (textPadding) + columnWidth3 * 4, y + rowHeight * 5, columnWidth3, rowHeight), format);
+                                graph.DrawRectangle(pen, x, y + rowHeight * 5, tableColumnWidth, rowHeight);
+                                graph.DrawString(report.LogType, font, brush, new XRect(x + (textPadding), y + rowHeight * 5, tableColumnWidth, rowHeight), format);
+                                graph.DrawRectangle(pen, x + tableColumnWidth, y + rowHeight * 5, tableColumnWidth, rowHeight);
+                                graph.DrawString(report.StoreTime, font, brush, new XRect(x + (textPadding) + tableColumnWidth, y + rowHeight * 5, tableColumnWidth, rowHeight), format);
+                                graph.DrawRectangle(pen, x + tableColumnWidth * 2, y + rowHeight * 5, tableColumnWidth * 2, rowHeight);
+                                graph.DrawString(report.FileName, font, brush, new XRect(x + (textPadding) + tableColumnWidth * 2, y + rowHeight * 5, tableColumnWidth * 2, rowHeight), format);
+                                graph.DrawRectangle(pen, x + tableColumnWidth * 4, y + rowHeight * 5, tableColumnWidth, rowHeight);
+                                graph.DrawString(report.PageNumber.ToString(), font, brush, new XRect(x + (textPadding) + tableColumnWidth * 4, y + rowHeight * 5, tableColumnWidth, rowHeight), format);
                                 // The header takes rows 0-5 (the device block, a blank row 3,
                                 // column titles and the first record), so the next record goes on
                                 // row 6.
@@ -200,14 +200,14 @@ namespace LogUtils
                                     rowcounter = 0;
                                     ismultiplePages = true;
                                 }
-                                graph.DrawRectangle(pen, x, y + rowHeight * rowcounter, columnWidth3, rowHeight);
-                                graph.DrawString(report.LogType, font, brush, new XRect(x + textPadding, y + rowHeight * rowcounter, columnWidth3, rowHeight), format);
-                                graph.DrawRectangle(pen, x + columnWidth3, y + rowHeight * rowcounter, columnWidth3, rowHeight);
-                                graph.DrawString(report.StoreTime, font, brush, new XRect(x + (textPadding) + columnWidth3, y + rowHeight * rowcounter, columnWidth3, rowHeight), format);
-                                graph.DrawRectangle(pen, x + columnWidth3 * 2, y + rowHeight * rowcounter, columnWidth3 * 2, rowHeight);
-                                graph.DrawString(report.FileName, font, brush, new XRect(x + (textPadding) + columnWidth3 * 2, y + rowHeight * rowcounter, columnWidth3 * 2, rowHeight), format);
-                                graph.DrawRectangle(pen, x + columnWidth3 * 4, y + rowHeight * rowcounter, columnWidth3, rowHeight);
-                                graph.DrawString(report.PageNumber.ToString(), font, brush, new XRect(x + (textPadding) + columnWidth3 * 4, y + rowHeight * rowcounter, columnWidth3, rowHeight), format);
+                                graph.DrawRectangle(pen, x, y + rowHeight * rowcounter, tableColumnWidth, rowHeight);
+                                graph.DrawString(report.LogType, font, brush, new XRect(x + textPadding, y + rowHeight * rowcounter, tableColumnWidth, rowHeight), format);
+                                graph.DrawRectangle(pen, x + tableColumnWidth, y + rowHeight * rowcounter, tableColumnWidth, rowHeight);
+                                graph.DrawString(report.StoreTime, font, brush, new XRect(x + (textPadding) + tableColumnWidth, y + rowHeight * rowcounter, tableColumnWidth, rowHeight), format);
+                                graph.DrawRectangle(pen, x + tableColumnWidth * 2, y + rowHeight * rowcounter, tableColumnWidth * 2, rowHeight);
+                                graph.DrawString(report.FileName, font, brush, new XRect(x + (textPadding) + tableColumnWidth * 2, y + rowHeight * rowcounter, tableColumnWidth * 2, rowHeight), format);
+                                graph.DrawRectangle(pen, x + tableColumnWidth * 4, y + rowHeight * rowcounter, tableColumnWidth, rowHeight);
+                                graph.DrawString(report.PageNumber.ToString(), font, brush, new XRect(x + (textPadding) + tableColumnWidth * 4, y + rowHeight * rowcounter, tableColumnWidth, rowHeight), format);
                                 rowcounter++;
                             }
                             pagecounter++;

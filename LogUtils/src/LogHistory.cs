@@ -515,13 +515,13 @@ namespace LogUtils
 
             for (int i = 0; i < DateAndTime.Count; i++)
             {
-                LogHistoryXML element2 = new LogHistoryXML();
+                LogHistoryXML entry = new LogHistoryXML();
                 {
-                    element2.DateAndTime = DateAndTime[i];
-                    element2.History = History[i];
-                    element2.Type = Type[i];
+                    entry.DateAndTime = DateAndTime[i];
+                    entry.History = History[i];
+                    entry.Type = Type[i];
                 }
-                ChangeHistory.Add(element2);
+                ChangeHistory.Add(entry);
             }
 
             DateAndTime.Reverse();

@@ -279,7 +279,7 @@ namespace LogUtils
         }
 
         /// <summary>
-        /// Checks the total file sizes of the contents of the Local \Output folder and launch the LogUtils_App if threshold is reached.
+        /// Checks the total file sizes of the contents of the Local \Output folder and launch LogSettings if threshold is reached.
         /// </summary>
         /// <param name="SizeLimitMB"></param>
         public static void CheckTotalFileSize(int SizeLimitMB)

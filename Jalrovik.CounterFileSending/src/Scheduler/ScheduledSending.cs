@@ -180,8 +180,8 @@ namespace Jalrovik.CounterFileSending.Scheduler
 
                 if (date == 31)
                 {
-                    string newCron1 = initSeconds + string.Format(dateString, "L", lastDateMonth, "?");
-                    cronExpressionList.Add(new CronExpression(newCron1));
+                    string lastDayCron = initSeconds + string.Format(dateString, "L", lastDateMonth, "?");
+                    cronExpressionList.Add(new CronExpression(lastDayCron));
                 }
             }
             return cronExpressionList;
