@@ -571,12 +571,8 @@ namespace LogSettingsSmbFileSending
                 int stopStartTicks = Environment.TickCount;
                 TimeSpan timeout = TimeSpan.FromMilliseconds(timeoutMilliseconds);
 
-                // A stopped service is only started.
-                if (sc.Status != ServiceControllerStatus.Stopped)
-                {
-                    sc.Stop();
-                    sc.WaitForStatus(ServiceControllerStatus.Stopped, timeout);
-                }
+                sc.Stop();
+                sc.WaitForStatus(ServiceControllerStatus.Stopped, timeout);
 
                 // Count the elapsed time
                 int stopEndTicks = Environment.TickCount;

@@ -28,11 +28,16 @@ namespace Tests.LogServiceHost
         }
 
         [Fact]
-        public void RestartStartsAStoppedLogService()
+        public void RestartRestartsARunningLogServiceAndLeavesAStoppedOneStopped()
         {
-            new global::LogSettingsSmbFileSending.SendFileController().RestartService(10000);
+            global::LogSettingsSmbFileSending.SendFileController controller = new global::LogSettingsSmbFileSending.SendFileController();
+            Utils.StartService(Defines.SERVICENAME);
+            controller.RestartService(10000);
             Assert.True(File.Exists("LogService.lock"));
+
+            // As the OK with logging off leaves it: stopped, then restarted.
             Utils.StopService(Defines.SERVICENAME);
+            controller.RestartService(10000);
             Assert.False(File.Exists("LogService.lock"));
         }
 
